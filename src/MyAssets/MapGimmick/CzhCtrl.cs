@@ -1,0 +1,66 @@
+using UnityEngine;
+
+public class CzhCtrl : MonoBehaviour
+{
+    // mamberVal
+    public GameObject Efc;
+    public GameObject seShotCzh;
+
+    private GameObject srotEfc;
+    [SerializeField] private float speedEfc = 10f;
+
+    private Animator    animator;
+    private Transform   tfPlayers;
+
+    //-----------------------------------------
+    // 初期化
+    //-----------------------------------------
+    void Start()
+    {
+        animator = GetComponent<Animator>();
+
+        // get
+        GameObject goPlayer;
+        goPlayer = GameObject.FindGameObjectWithTag(NameTag.Player);
+        if (goPlayer != null)
+        {
+            tfPlayers = goPlayer.transform.parent;
+        }
+    }
+
+    //-----------------------------------------
+    // update
+    //-----------------------------------------
+    void Update()
+    {
+        if (GameInfo.State == GameInfo.SttGameFlow.Main)
+        {
+            CheckKeyInput();
+        }
+    }
+
+    //------------------------------------
+    // 押下を取得
+    //------------------------------------
+    private void CheckKeyInput()
+    {
+        // check FH状態
+        if (GameInfo.ControlTgt == GameInfo.CTgt.HH || GameInfo.ControlTgt == GameInfo.CTgt.FH)
+        {
+            // check key down
+            if (InfoKey.OnUp && srotEfc == null && tfPlayers != null)
+            {
+                //Instantiate 
+                srotEfc = Instantiate(Efc, tfPlayers);
+                srotEfc.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+                srotEfc.GetComponent<Rigidbody2D>().velocity = new Vector2(0, speedEfc);
+
+                // ani shot
+                animator.SetTrigger(AnmTrg.AtkTrigger);
+
+                // se shot
+                Instantiate(seShotCzh, transform);
+            }
+        }
+    }
+}
