@@ -57,6 +57,7 @@ public class SaveDataCtrl : MonoBehaviour
 
     public void LoadOption()
     {
+        InfoKey.SetKeyDefault();
         bool flagSucc = true;
         List<int> numList = new List<int>();
 

@@ -510,7 +510,7 @@ public static class InfoMsg
     public static List<MsgData> GetStageMsgList()
     {
         List<MsgData> tmpData = null;
-        if (GameInfo.StageNum == GameInfo.SNum.None)
+        if (GameInfo.StageNum == GameInfo.SNum.Home)
             tmpData = new List<MsgData>(listMsg00);
         else if (GameInfo.StageNum == GameInfo.SNum.Stage1)
         {

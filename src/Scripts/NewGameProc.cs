@@ -276,7 +276,7 @@ public class NewGameProc : MonoBehaviour
     private string GetCharText(Option.eTroubleshooter ts)
     {
         string rt = (@"");
-        if (ts == Option.eTroubleshooter.sch)
+        if (ts == Option.eTroubleshooter.sachi)
         {
             rt = STR_SPACE_CHAR + (@"大きな駅の地下街にある") + World.RETURN
                 + STR_SPACE_CHAR + (@"書店の店員さん") + World.RETURN;
@@ -322,7 +322,7 @@ public class NewGameProc : MonoBehaviour
             rt = Option.GetModeText(1) + World.RETURN
                 + STR_SPACE_MODE + Option.GetModeText(2) + World.RETURN;
         }
-        else if (Option.GemeMode - Option.GemeModes.Classic == 0)
+        else if (Option.GemeMode - Option.GemeModes.Goat == 0)
         {
             rt = Option.GetModeText(1) + World.RETURN
                 + STR_SPACE_MODE + Option.GetModeText(2) + World.RETURN;
@@ -333,7 +333,7 @@ public class NewGameProc : MonoBehaviour
     private void SetImgChar(Option.eTroubleshooter ts)
     {
         ClearImgChar();
-        if (ts == Option.eTroubleshooter.sch)
+        if (ts == Option.eTroubleshooter.sachi)
         {
             goImgChar = Instantiate(CS_sch, transform);
         }

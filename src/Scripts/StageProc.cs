@@ -99,7 +99,7 @@ public class StageProc : MonoBehaviour
 
         //キャラクターを選択してもらってスタート
         Option.eTroubleshooter enChar = SysData.GetTroubleshooter();
-        if (enChar == Option.eTroubleshooter.sch) goTroubleshooter = char_sch;
+        if (enChar == Option.eTroubleshooter.sachi) goTroubleshooter = char_sch;
         else if (enChar == Option.eTroubleshooter.kyoha) goTroubleshooter = char_kha;
         else goTroubleshooter = char_sch;
         //ステージデータにオブジェクトを詰めます。
@@ -138,7 +138,7 @@ public class StageProc : MonoBehaviour
             }
             else
             {
-                if (GameInfo.ControlTgt == GameInfo.CTgt.CHAR)
+                if (GameInfo.ControlTgt == GameInfo.CTgt.Char)
                 {
                     GameInfo.ChangeControlTgt();
                     scGameProc.SetCmrMode(CmrCtrl.CameraMode.Default);
@@ -358,7 +358,7 @@ public class StageProc : MonoBehaviour
             {
                 flagSyncBackOut = false;//1つ前の周回の結果がこのループに関係してくるかもだから、毎回更新してく
                 ObjData coSd = oi.Go.GetComponent<ObjData>();
-                if (coSd.SyncBack != ObjData.SyncBacks.NotSync)//背景と連動する場合の処理
+                if (coSd.SyncBack != ObjData.SyncBacks.None)//背景と連動する場合の処理
                 {
                     if (tfBackB != null && coSd.SyncBack == ObjData.SyncBacks.BackB)
                     {

@@ -75,13 +75,13 @@ public class msgObjCtrl : MonoBehaviour
             {
                 flagCH = false;
                 if ((GameInfo.ControlTgt == GameInfo.CTgt.BefChar)
-                    || (GameInfo.ControlTgt == GameInfo.CTgt.None))
+                    || (GameInfo.ControlTgt == GameInfo.CTgt.Char))
                 {
                     flagCH = true;
                 }
                 bool flagCHh = false;
                 if ((oldTgt == GameInfo.CTgt.BefChar)
-                    || (oldTgt == GameInfo.CTgt.None))
+                    || (oldTgt == GameInfo.CTgt.Char))
                 {
                     flagCHh = true;
                 }

@@ -46,7 +46,7 @@ public class BaseEnemy : MonoBehaviour
             if (other.gameObject.TryGetComponent(out ObjEfc theEfc))
             {
                 if (theEfc.GetKind() == eKind.Danger
-                    || theEfc.GetKind() == eKind.Native)
+                    || theEfc.GetKind() == eKind.AtkP)
                 {
                     hp -= theEfc.GetPower();
                     theEfc.SetHitSE(transform.parent);

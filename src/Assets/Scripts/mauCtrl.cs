@@ -55,7 +55,7 @@ public class mauCtrl : MonoBehaviour
 
     void Update()
     {
-        if (GameInfo.State == eSState.Play)
+        if (GameInfo.State == GameInfo.States.Game)
         {
             if (mode == 0)
             {

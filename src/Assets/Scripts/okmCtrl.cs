@@ -41,7 +41,7 @@ public class okmCtrl : BaseEnemy
 
     void Update()
     {
-        if (GameInfo.State == eSState.Play)
+        if (GameInfo.State == GameInfo.States.Game)
         {
             WorkEnmAI();
 

@@ -33,7 +33,7 @@ public class CzhCtrl : MonoBehaviour
     //-----------------------------------------
     void Update()
     {
-        if (GameInfo.State == GameInfo.SttGameFlow.Main)
+        if (GameInfo.State == GameInfo.States.Game)
         {
             CheckKeyInput();
         }
@@ -45,7 +45,7 @@ public class CzhCtrl : MonoBehaviour
     private void CheckKeyInput()
     {
         // check FH状態
-        if (GameInfo.ControlTgt == GameInfo.CTgt.HH || GameInfo.ControlTgt == GameInfo.CTgt.FH)
+        if (GameInfo.ControlTgt == GameInfo.CTgt.BefFH || GameInfo.ControlTgt == GameInfo.CTgt.FH)
         {
             // check key down
             if (InfoKey.OnUp && srotEfc == null && tfPlayers != null)

@@ -49,7 +49,7 @@ public class ObjMsgCtrl : MonoBehaviour
         else if (typeSet == eTypeSet.StageEnum)
         {
             //enum型が有効な場合
-            if (GameInfo.StageNum == GameInfo.SNum.Stage0)
+            if (GameInfo.StageNum == GameInfo.SNum.Home)
             {
                 numMsg = (int)numENStg00;
             }
@@ -132,7 +132,7 @@ public class ObjMsgCtrl : MonoBehaviour
             flagSet = false;
 
             //set
-            if (msgData.Pos == InfoMsg.eMsgPos.Left)
+            if (msgData.Pos == InfoMsg.eMsgPos.left)
             {
                 scGameProc.SetMsgL(msgData.Str);
             }
@@ -155,7 +155,7 @@ public class ObjMsgCtrl : MonoBehaviour
             flagClr = false;
 
             //set
-            if (msgData.Pos == InfoMsg.eMsgPos.Left)
+            if (msgData.Pos == InfoMsg.eMsgPos.left)
             {
                 scGameProc.SetMsgL((List<string>)null);
             }
@@ -217,7 +217,7 @@ public class ObjMsgCtrl : MonoBehaviour
         if (other.tag == NameTag.Player && frame == FRAME_OK && !flagEnd && timerWait <= 0f && !flagSet)
         {
             flagSet = true;
-            if (msgData.Type == InfoMsg.eMsgType.Moment)
+            if (msgData.Type == InfoMsg.eMsgType.OneShot)
             {
                 flagEnd = true;
             }

@@ -51,7 +51,7 @@ public class BGMPlayerCtrl : MonoBehaviour
     {
         Bgms title = Bgms.None;
 
-        if (stageNum == GameInfo.SNum.Base)
+        if (stageNum == GameInfo.SNum.Home)
         {
             title = Bgms.BugiiBeer;
         }

@@ -73,7 +73,7 @@ public class CharCtrl : MonoBehaviour
 
     void Update()
     {
-        if (GameInfo.State == GameInfo.GameState.OP)
+        if (GameInfo.State == GameInfo.States.Game)
         {
             //更新処理の再初期化
             if (FlagReInit)
@@ -92,7 +92,7 @@ public class CharCtrl : MonoBehaviour
                     inputX = InfoKey.KeyLR;
                     btnB = InfoKey.OnBtnB;
 
-                    if (TrbSt == Option.eTroubleshooter.schnei)
+                    if (TrbSt == Option.eTroubleshooter.sachi)
                     {
                         btnB = (InfoKey.OnBtnB || InfoKey.OnBtnC);
                     }
@@ -115,7 +115,7 @@ public class CharCtrl : MonoBehaviour
     private void WorkChar()
     {
         CheckKeyInput(true);
-        if (GameInfo.State == GameInfo.GameState.OP
+        if (GameInfo.State == GameInfo.States.Game
         && InfoKey.TimerNoKey >= TIME_EVTINT_WAIT + valTimerNoKeyRand)
         {
             InfoKey.ClearTimerNoKey();

@@ -48,7 +48,7 @@ public class FHCtrl : MonoBehaviour
             TrbSt = SysData.GetTroubleshooter();
             switch(TrbSt)
             {
-                case Option.eTroubleshooter.sch:
+                case Option.eTroubleshooter.sachi:
                     speedLR     = SPEED_LR_SCH;
                     speedDown   = SPEED_DOWN_SCH;
                     break;
@@ -63,7 +63,7 @@ public class FHCtrl : MonoBehaviour
 
     void Update()
     {
-        if(GameInfo.State != GameInfo.eState.Stay)
+        if(GameInfo.State != GameInfo.States.Game)
         {
             return;
         }

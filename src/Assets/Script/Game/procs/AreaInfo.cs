@@ -119,6 +119,16 @@ public class AreaInfo
         ListFH.Add(new ObjInfo(_Go, 0, 0, _Asymmetry, _FragLeft)); //FHは位置情報使用しない
     }
 
+    public void SetPlayer(GameObject _Go, float _PosX, float _PosY)
+    {
+        SetPlayer(_Go, _PosX, _PosY, false, false);
+    }
+
+    public void SetPlayer(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry)
+    {
+        SetPlayer(_Go, _PosX, _PosY, _Asymmetry, false);
+    }
+
     public void SetPlayer(GameObject _Go, float _PosX, bool _Asymmetry, bool _FragLeft)
     {
         SetPlayer(_Go, _PosX, _Go.transform.position.y, _Asymmetry, _FragLeft);

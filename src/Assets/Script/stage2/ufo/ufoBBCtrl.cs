@@ -57,7 +57,7 @@ public class ufoBBCtrl : MonoBehaviour
 
     void Update()
     {
-        if (GameInfo.State == GameInfo.eState.MAIN)     // ゲーム中
+        if (GameInfo.State == GameInfo.States.Game)     // ゲーム中
         {
             if (timerWait <= 0.0f)
             {
@@ -372,7 +372,7 @@ public class ufoBBCtrl : MonoBehaviour
             ObjEfc ObjEfc = other.gameObject.GetComponent<ObjEfc>();
             if (ObjEfc != null)
             {
-                if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.Both)
+                if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.AtkP)
                 {
                     flagHit = true;
                     ObjEfc.SetHitSE(transform.parent);

@@ -62,7 +62,7 @@ public class ufoCtrl : BaseEnemy
 
     void Update()
     {
-        if (GameInfo.State == GameInfo.eState.MAIN)     // ゲーム中
+        if (GameInfo.State == GameInfo.States.Game)     // ゲーム中
         {
             if (Type == eType.Normal || Type == eType.Gun)		// 左右
             {
@@ -167,7 +167,7 @@ public class ufoCtrl : BaseEnemy
                 moveKind = moveKindNext;
             }
         }
-        if (states == eStates.NORMAL)
+        if (states == eStates.Normal)
         {
             if (Type == eType.Gun)
             {
@@ -269,7 +269,7 @@ public class ufoCtrl : BaseEnemy
             ObjEfc ObjEfc = other.gameObject.GetComponent<ObjEfc>();
             if (ObjEfc != null)
             {
-                if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.Both)
+                if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.AtkP)
                 {
                     hp -= ObjEfc.GetPower();
                     ObjEfc.SetHitSE(transform.parent);

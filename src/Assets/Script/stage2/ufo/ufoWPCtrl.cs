@@ -33,7 +33,7 @@ public class ufoWPCtrl : BaseEnemy
 
     void Update()
     {
-        if (GameInfo.State == GameInfo.eState.MAIN)     // ゲーム中
+        if (GameInfo.State == GameInfo.States.Game)     // ゲーム中
         {
             if (flagDead == false)
             {
@@ -110,7 +110,7 @@ public class ufoWPCtrl : BaseEnemy
                 ObjEfc ObjEfc = other.gameObject.GetComponent<ObjEfc>();
                 if (ObjEfc != null)
                 {
-                    if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.Both)
+                    if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.AtkP)
                     {
                         hp -= ObjEfc.GetPower();
                         ObjEfc.SetHitSE(transform.parent);

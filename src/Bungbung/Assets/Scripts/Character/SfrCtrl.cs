@@ -9,7 +9,7 @@ public class SfrCtrl : MonoBehaviour
 		scGameProc = GameObject.FindGameObjectWithTag(NameTag.GameController).GetComponent<GameProc>();
 		scHuki = goHuki.GetComponent<HukiCtrl>();
 		scHuki.Init();
-		if( GameInfo.StageNumSfaSele == GameInfo.StageNums.None ) {
+		if( GameInfo.StageNumSfaSele == GameInfo.SNum.Home ) {
 			GameInfo.SetStageNumSfaSele();
 		}
 	}
@@ -17,7 +17,7 @@ public class SfrCtrl : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if( (GameInfo.State == GameInfo.States.Main ||
+		if( (GameInfo.State == GameInfo.States.Game ||
 			GameInfo.State == GameInfo.States.MoveSelect) ) {
 			if( timerWait > 0.0f ) {
 				timerWait -= Time.deltaTime;
@@ -37,7 +37,7 @@ public class SfrCtrl : MonoBehaviour
 		}
     }
 	private void CheckKey() {
-		if( GameInfo.State == GameInfo.States.Main ) {
+		if( GameInfo.State == GameInfo.States.Game ) {
 			if( flagSitOK && InfoKey.OnUp ) {
 				myAmt.SetTrigger(AnmTrg.EvtTrigger);
 				goChar.GetComponent<Animator>().SetTrigger(AnmTrg.SitTrigger);

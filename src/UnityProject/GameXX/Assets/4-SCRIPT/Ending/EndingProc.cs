@@ -84,7 +84,7 @@ public class EndingProc : MonoBehaviour
 	private void SetImg()
     {
 		Option.eTroubleshooter nowTrouble = SysData.GetTroubleshooter();
-		if (nowTrouble == Option.eTroubleshooter.sch)
+		if (nowTrouble == Option.eTroubleshooter.sachi)
         {
 			Instantiate(End_sch01, Vector2.zero, Quaternion.identity, transform.parent);
 		}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EvSECtrl : MonoBehaviour
+{
+	public enum NameSE
+    {
+	}
+}
