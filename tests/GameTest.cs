@@ -28,6 +28,11 @@ public abstract class GameTest : IDisposable
         SysData.NumLoadFile = 0;
         GameInfo.ClearStatics();
         GameInfo.SetFlagInRimTopFH(false);
+        while (GameInfo.ControlTgt != GameInfo.CTgt.FH)
+        {
+            GameInfo.ChangeControlTgt();
+            GameInfo.SetControlTgt();
+        }
         Boot();
     }
 
