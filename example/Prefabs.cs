@@ -291,10 +291,13 @@ public static class Prefabs
         Sheep("goal01");
         Sheep("goal02");
 
-        GameObject board = MapObj("obj_board01");
-        Box(board, 1.0f, 1.5f, true);
-        Build.Add<ObjMsgCtrl>(board);
-        Build.Add<msgObjCtrl>(board, m => m.type = msgObjCtrl.eObjType.objBoard01);
+        foreach (string name in new[] { "obj_board01", "obj_board02" })
+        {
+            GameObject board = MapObj(name);
+            Box(board, 1.0f, 1.5f, true);
+            Build.Add<ObjMsgCtrl>(board);
+            Build.Add<msgObjCtrl>(board, m => m.type = msgObjCtrl.eObjType.objBoard01);
+        }
         GameObject iv = MapObj("obj_msgObjIV", "Untagged", NameLyr.StrPicture);
         Box(iv, 1.0f, 1.0f, true);
         Build.Add<ObjMsgCtrl>(iv);

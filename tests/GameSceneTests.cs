@@ -101,3 +101,248 @@ public class AreaTests : GameTest
         Assert.StartsWith("0,1,0,", save[3]);
     }
 }
+
+public class StageClearTests : GameTest
+{
+    static void Put(GameObject go, float x, float y)
+    {
+        go.transform.position = new Vector3(x, y, 0f);
+        go.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+    }
+
+    [Fact]
+    public void LastAreaBossGivesTheSheepThatClearsTheStageOpensTheNextAndGoesHome()
+    {
+        WriteSlot(0, 1, 9, 1, mode: 0, eventNum: 2);
+        LoadSlot(0);
+        Assert.Contains("bgm: MiracleMAXDaekness", Log.ToString());
+        Press(KeyCode.V, 20);
+        mauCtrl mau = Find<mauCtrl>();
+        for (int i = 0; i < 40 && mau != null; i++)
+        {
+            // 真上から少しずれて踏む（真上だと攻撃される）
+            Put(Heroine(), mau.transform.position.x - 0.3f, mau.transform.position.y + 1.0f);
+            Idle(20);
+            Put(Heroine(), -5.5f, -2.4f);
+            Idle(20);
+        }
+        Assert.True(mau == null);
+        GoalProc sheep = Find<GoalProc>();
+        Put(Heroine(), sheep.transform.position.x, sheep.transform.position.y);
+        Idle(40);
+        Assert.True(Find<ClrCtrl>().goImageClr01.enabled);
+        Assert.Contains("sound: seClearStage", Log.ToString());
+        Idle(80);
+        Assert.Equal(GameInfo.SNum.Home, GameInfo.StageNum);
+        Assert.Equal(2, SysData.ThisData.NewStage);
+        Assert.StartsWith("0,0,0,0,0,2,", File.ReadAllLines(SlotPath(0))[2]);
+    }
+}
+
+public class MissTests : GameTest
+{
+    [Fact]
+    public void FallingToTheRimOrTouchingSpikesIsAMissAndTheAreaStartsAgain()
+    {
+        WriteSlot(0, 1, 1, 1, eventNum: 2);
+        LoadSlot(0);
+        Hold(KeyCode.LeftArrow, 20);
+        Idle(80);
+        Assert.Contains("sound: seMiss", Log.ToString());
+        Idle(40);
+        Assert.Equal(GameInfo.States.Game, GameInfo.State);
+        Assert.Equal(1, GameInfo.AreaNum);
+        Assert.Equal(4.5f, Heroine().transform.position.x, 1);
+
+        WriteSlot(1, 1, 7, 1, eventNum: 2);
+        Engine.LoadScene("TitleScene");
+        LoadSlot(1);
+        int misses = Log.ToString().Split("sound: seMiss").Length;
+        Idle(20);
+        Press(KeyCode.V, 15);
+        Hold(KeyCode.LeftArrow, 40);
+        Idle(10);
+        Assert.Equal(misses + 1, Log.ToString().Split("sound: seMiss").Length);
+        Idle(60);
+        Assert.Equal(7, GameInfo.AreaNum);
+        Assert.Equal(4.0f, Heroine().transform.position.x, 1);
+    }
+}
+
+public class MenuTests : GameTest
+{
+    [Fact]
+    public void InGameMenuRetriesSetsOptionsGoesHomeAndBackToTheTitle()
+    {
+        WriteSlot(0, 1, 0, 2, eventNum: 2);
+        LoadSlot(0);
+        Hold(KeyCode.RightArrow, 30);
+        Press(KeyCode.Z);
+        Assert.Equal(" －－MENU－－\r\nやりなおし\r\nオプション\r\nきょてんへもどる\r\nタイトルへもどる", Shown("MenuText"));
+        Assert.Equal(GameInfo.States.Menu, GameInfo.State);
+        Assert.Equal(0f, Time.timeScale);
+
+        Press(KeyCode.V, 60);
+        Assert.Null(Shown("MenuText"));
+        Assert.Equal(-4.5f, Heroine().transform.position.x, 1);
+
+        Press(KeyCode.Escape);
+        Press(KeyCode.DownArrow, KeyCode.V);
+        Assert.Contains("ゲームモード※", Shown("OptionText"));
+        Press(KeyCode.LeftArrow);
+        Assert.Equal(Option.GemeModes.Goat, Option.GemeMode);
+        Assert.True(CharCtrl.FlagReInit);
+        Press(KeyCode.C);
+        Press(KeyCode.C);
+        Assert.Equal(GameInfo.States.Game, GameInfo.State);
+        Assert.False(CharCtrl.FlagReInit);
+
+        Press(KeyCode.Z);
+        Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.V);
+        Idle(60);
+        Assert.Equal(GameInfo.SNum.Home, GameInfo.StageNum);
+
+        Press(KeyCode.Z);
+        Assert.DoesNotContain("きょてんへもどる", Shown("MenuText"));
+        Press(KeyCode.UpArrow, KeyCode.V);
+        Idle(20);
+        Assert.Equal("TitleScene", Engine.SceneName);
+        Assert.Equal(1f, Time.timeScale);
+    }
+}
+
+public class StoryTests : GameTest
+{
+    [Fact]
+    public void FirstVisitPlaysTheStageEventWithPortraitsAndKeysGoOn()
+    {
+        NewGame();
+        Assert.Equal(GameInfo.States.Event, GameInfo.State);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.StartsWith("気がつくと、さちは再び", Shown("EventText"));
+        Assert.Contains("portraits: Sch01 (next)", Log.ToString());
+        Assert.Equal(1, SysData.GetFlags(SysData.eFlags.mainScEvNum));
+
+        Press(KeyCode.V, 20);
+        Assert.StartsWith("気がつくと、さちは再び", Shown("EventText"));
+        Press(KeyCode.V, 20);
+        Assert.StartsWith("ここでは、さくをこえて", Shown("EventText"));
+        Assert.Contains("portraits: Sch01, Sch02 (next)", Log.ToString());
+        Runner.Frame(KeyCode.V);
+        Runner.Frame(KeyCode.C);
+        Assert.Equal("さちはくわしいのです。", Shown("EventText"));
+        Idle(20);
+        Press(KeyCode.V, 20);
+        Assert.Equal(GameInfo.States.Game, GameInfo.State);
+        Assert.Equal("", Shown("EventText"));
+        Assert.False(GameObject.Find("EventWindow").GetComponent<Image>().enabled);
+    }
+
+    [Fact]
+    public void BoardsAndTutorialSignsOpenTheMessageWindowsWithTheCurrentKeyNames()
+    {
+        WriteSlot(0, 1, 0, 1, eventNum: 2);
+        LoadSlot(0);
+        Idle(10);
+        Assert.Equal("左右移動：←→\nジャンプ：C\n\u3000\u3000\u3000\u3000：X\nメニュー：Z", Shown("MsgL"));
+        Assert.Equal("", Shown("MsgR"));
+        Hold(KeyCode.RightArrow, 120);
+        Assert.Equal("羊をつかまえよう", Shown("MsgR"));
+
+        Press(KeyCode.Z);
+        Press(KeyCode.DownArrow, KeyCode.V);
+        Press(KeyCode.UpArrow, KeyCode.V);
+        Press(KeyCode.DownArrow, KeyCode.J, KeyCode.Return);
+        Press(KeyCode.Escape);
+        Idle(10);
+        Assert.Equal("左右移動：←→\nジャンプ：J\n\u3000\u3000\u3000\u3000：X\nメニュー：Z", Shown("MsgL"));
+    }
+}
+
+public class EndingTests : GameTest
+{
+    [Fact]
+    public void AfterTheLastStageTheEndingShowsCoinsAndAClearsThemSavesAndGoesToTheTitle()
+    {
+        WriteSlot(0, 2, 9, 2, eventNum: 3, coins1: 5);
+        LoadSlot(0);
+        GameInfo.SetStateGoal();
+        Idle(200);
+        Assert.Equal(GameInfo.SNum.Ending, GameInfo.StageNum);
+        Assert.NotNull(GameObject.Find("End_sch01(Clone)"));
+        Assert.StartsWith("0,0,1,999,0,2,", File.ReadAllLines(SlotPath(0))[2]);
+        Assert.Equal("タイトル画面にもどる\n\u3000\u3000\u3000\u3000：V", Shown("MsgL"));
+        Assert.Contains("Stage1：02\nStage2：00", Shown("MsgR"));
+
+        Press(KeyCode.V, 20);
+        Assert.Equal("TitleScene", Engine.SceneName);
+        Assert.StartsWith("0,0,0,0,", File.ReadAllLines(SlotPath(0))[3]);
+    }
+}
+
+public class SoundTests : GameTest
+{
+    [Fact]
+    public void StageBgmFadesInLoopsAndGivesWayAndSoundsPlayAtTheOptionVolumes()
+    {
+        WriteOption("1,0,0,50,100,118,99,120,122,119,115,97,100,14,15,16,17,18,19,20");
+        WriteSlot(0, 1, 0, 2, eventNum: 2);
+        Boot();
+        LoadSlot(0);
+        AudioSource bgm = Find<BGMCtrl>().GetComponent<AudioSource>();
+        Assert.Equal("Supanite(Clone)", bgm.gameObject.name);
+        Idle(60);
+        Assert.InRange(bgm.volume, 0.05f, 0.25f);
+        Idle(100);
+        Assert.Equal(0.3f, bgm.volume, 3);
+        bgm.time = 95.99f;
+        Idle(2);
+        Assert.InRange(bgm.time, 8f, 9f);
+
+        Press(KeyCode.C, 10);
+        Assert.Contains("sound: seJump01 (volume 0.80)", Log.ToString());
+
+        Press(KeyCode.Z);
+        Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.V);
+        Idle(60);
+        Assert.Contains("bgm: BugiiBeer (volume 0.50)", Log.ToString());
+        Assert.True(bgm != null && bgm.volume < 0.3f);
+        Idle(90);
+        Assert.True(bgm == null);
+    }
+}
+
+public class CameraTests : GameTest
+{
+    [Fact]
+    public void CameraZoomsOnTheHeroineFollowsHerMovesTheBackgroundsAndShakesOnAMiss()
+    {
+        WriteSlot(0, 1, 2, 1, eventNum: 2);
+        LoadSlot(0);
+        Idle(20);
+        Camera cam = Camera.main;
+        Assert.Equal(CmrCtrl.SIZE_DEFAULT, cam.orthographicSize);
+        Assert.Equal(Vector2.zero, (Vector2)cam.transform.position);
+
+        Press(KeyCode.V, 20);
+        Assert.Equal(CmrCtrl.SIZE_EVENT, cam.orthographicSize);
+        Assert.Equal(new Vector2(-3.1f, -1.95f), (Vector2)cam.transform.position);
+        Hold(KeyCode.RightArrow, 60);
+        float x = Heroine().transform.position.x;
+        Assert.True(x > -3f);
+        Assert.Equal(x, cam.transform.position.x, 2);
+        BackCtrl back = Find<BackCtrl>();
+        Assert.Equal(x * 0.5f, back.BackB.transform.position.x, 2);
+        Assert.Equal(x, back.BackC.transform.position.x, 2);
+        Assert.Equal(0.75f, back.BackB.transform.localScale.x, 2);
+
+        Press(KeyCode.V, 20);
+        Assert.Equal(CmrCtrl.SIZE_DEFAULT, cam.orthographicSize);
+        Assert.Equal(Vector2.zero, (Vector2)cam.transform.position);
+        Press(KeyCode.Z);
+        Runner.Frame(KeyCode.V);
+        Runner.Frame();
+        Runner.Frame();
+        Assert.NotEqual(Vector2.zero, (Vector2)cam.transform.position);
+    }
+}
