@@ -346,3 +346,43 @@ public class CameraTests : GameTest
         Assert.NotEqual(Vector2.zero, (Vector2)cam.transform.position);
     }
 }
+
+public class HeroineTests : GameTest
+{
+    static float VelocityY()
+    {
+        return Heroine().GetComponent<Rigidbody2D>().velocity.y;
+    }
+
+    [Fact]
+    public void SachiJumpsOnBAndCWithOneAirJumpAndKyohaThrowsHerNetWithC()
+    {
+        WriteSlot(0, 1, 0, 1, eventNum: 2);
+        WriteSlot(1, 1, 0, 1, character: 1, eventNum: 2);
+        LoadSlot(0);
+        Idle(20);
+        Press(KeyCode.C, 15);
+        Assert.True(VelocityY() > 0f);
+        Runner.Frame(KeyCode.X);
+        Assert.Equal(5f, VelocityY(), 1);
+        Idle(10);
+        Runner.Frame(KeyCode.C);
+        Assert.True(VelocityY() < 4f);
+
+        Engine.LoadScene("TitleScene");
+        LoadSlot(1);
+        Idle(20);
+        Runner.Frame(KeyCode.X);
+        GameObject net = GameObject.Find("ngam(Clone)");
+        Assert.True(net.GetComponent<Rigidbody2D>().velocity.x > 0f);
+        Runner.Frame(KeyCode.X);
+        Assert.Contains("sound: seSwing01", Log.ToString());
+        Assert.Single(Engine.Objects, go => go.name == "ngam(Clone)");
+        Idle(30);
+        Assert.True(net == null);
+        Press(KeyCode.C, 15);
+        Assert.True(VelocityY() > 0f);
+        Runner.Frame(KeyCode.C);
+        Assert.True(VelocityY() < 4f);
+    }
+}
