@@ -371,6 +371,11 @@ public static class Prefabs
             Pic(pic, 3.5f, -1.8f);
         }
         Msg("bk_hsk02", 0.8f, 0.6f, 5.0f, -2.5f, 0, 0, InfoMsg.eMsgNameStg02.A4_bk_hsk);
+        // ステージ2の看板（エリア2〜4・6・7・9・10に置かれる）
+        GameObject board = MapObj("obj_board02");
+        Box(board, 1.0f, 1.5f, true);
+        Build.Add<ObjMsgCtrl>(board);
+        Build.Add<msgObjCtrl>(board, m => m.type = msgObjCtrl.eObjType.objBoard01);
         Msg("bns01", 0.6f, 0.6f, 0f, 0f, 0, 0, InfoMsg.eMsgNameStg02.A0_Bns);
         Msg("ao01", 0.6f, 0.6f, 0f, 0f, 0, 0, InfoMsg.eMsgNameStg02.A0_Ao);
         Step("TreeStep01", 2.0f, 0.3f, 3.0f, -0.6f);
@@ -430,7 +435,7 @@ public static class Prefabs
         FH("fhUsi01", 1.2f, 0.6f);
 
         // 狼：ジャンプで噛みつく
-        GameObject okmAtk = Efc("efcOkmAtk", ObjEfc.eKind.AtkE, 0.6f, 0.4f);
+        GameObject okmAtk = Efc("efcOkmAtk", ObjEfc.eKind.AtkE, 1.0f, 0.4f);    // 体より前に出る牙：跳びかかると当たる
         GameObject okm = MapObj("okm01", NameTag.Enemy, NameLyr.StrEnemy);
         Box(okm, 0.8f, 0.6f);
         Body(okm, 1f);
@@ -448,6 +453,8 @@ public static class Prefabs
 
         // UFO：種類ごと
         GameObject beam = Efc("efcUfoAtk01", ObjEfc.eKind.AtkE, 0.2f, 0.5f);
+        beam.GetComponent<ObjEfc>().HitStep = true;     // ×ブロック（足場）が防ぐ
+        Body(beam, 0f, RigidbodyType2D.Kinematic);      // 動かない足場とも当たるように
         Build.Add<ObjMove>(beam, m => m.CoefMove = new Vector2(0f, -2.5f));
         Build.Add<ObjSelfDest>(beam, s => s.Kind = ObjSelfDest.eKind.ScreenOut);
         Sheep("SheepUfo");
@@ -455,8 +462,9 @@ public static class Prefabs
         for (int i = 0; i < types.Length; i++)
         {
             ufoCtrl.eType type = types[i];
-            GameObject ufo = MapObj("ufo0" + (i + 1), NameTag.Enemy, NameLyr.StrEnemy);
-            Box(ufo, 0.8f, 0.5f, true);
+            // 乗れる足場（stepMove）：乗ったキャラや足場は子になり、倒されると OffChildGo で降ろされる
+            GameObject ufo = MapObj("ufo0" + (i + 1), NameTag.stepMove, NameLyr.StrEnemy);
+            Box(ufo, 0.8f, 0.5f);
             Build.Add<ObjPLSeek>(ufo);
             Build.Add<ufoCtrl>(ufo, u =>
             {
