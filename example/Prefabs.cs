@@ -315,6 +315,7 @@ public static class Prefabs
 
         GameObject kmr = MapObj("kmr01", "Untagged", NameLyr.StrGround, 0f, -2.55f);
         Box(kmr, 0.8f, 0.6f);
+        Box(kmr, 1.0f, 0.8f, true);
         GameObject kmrHit = Child(kmr, "ObjCharHit", 0f, 0.35f);
         Box(kmrHit, 0.8f, 0.2f, true);
         Build.Add<ObjCharHitCtrl>(kmrHit);
@@ -374,11 +375,6 @@ public static class Prefabs
             Pic(pic, 3.5f, -1.8f);
         }
         Msg("bk_hsk02", 0.8f, 0.6f, 5.0f, -2.5f, 0, 0, InfoMsg.eMsgNameStg02.A4_bk_hsk);
-        // ステージ2の看板（エリア2〜4・6・7・9・10に置かれる）
-        GameObject board = MapObj("obj_board02");
-        Box(board, 1.0f, 1.5f, true);
-        Build.Add<ObjMsgCtrl>(board);
-        Build.Add<msgObjCtrl>(board, m => m.type = msgObjCtrl.eObjType.objBoard01);
         Msg("bns01", 0.6f, 0.6f, 0f, 0f, 0, 0, InfoMsg.eMsgNameStg02.A0_Bns);
         Msg("ao01", 0.6f, 0.6f, 0f, 0f, 0, 0, InfoMsg.eMsgNameStg02.A0_Ao);
         Step("TreeStep01", 2.0f, 0.3f, 3.0f, -0.6f);

@@ -1,6 +1,6 @@
 // Stand-in for Unity (UnityEngine): 2D physics with plain axis-aligned boxes (rotation is ignored).
 // Each fixed step: gravity, dynamic bodies move along x then y and are pushed out of solid colliders
-// (that axis's velocity becomes 0), kinematic bodies move by their velocity; then trigger and collision
+// (that axis's velocity becomes 0; a body resting on a surface slides against its friction), kinematic bodies move by their velocity; then trigger and collision
 // messages go to the scripts on both sides (the collider's object and its Rigidbody2D's object).
 using System;
 using System.Collections.Generic;
@@ -217,6 +217,7 @@ namespace UnityEngine
     {
         // Resting contact: boxes this close count as touching (collision messages).
         private const float Skin = 0.01f;
+        private const float Friction = 0.4f;
         // Overlaps shallower than this are not overlaps (no push, no trigger).
         private const float Eps = 0.0001f;
 
@@ -389,6 +390,12 @@ namespace UnityEngine
                 if (hit)
                 {
                     v.y = 0f;
+                    if (dy < 0f)
+                    {
+                        // resting on a surface: its friction slows the sliding (Unity's default material, 0.4)
+                        float slow = Friction * Math.Abs(g.y * rb.gravityScale) * dt;
+                        v.x = Math.Abs(v.x) <= slow ? 0f : v.x - Math.Sign(v.x) * slow;
+                    }
                 }
             }
             rb.velocity = v;
