@@ -311,6 +311,7 @@ public class EnemyTests : GameTest
         Wait(() => Clone("bGnd") == null, 500);
         Assert.True(Pos(bb).y < -2.5f);
         Wait(() => pods().Length == 4, 400);
+        Assert.InRange(Pos(stars).y, 1.2f, 1.25f);
         Assert.True(stars.transform.rotation.eulerAngles.z > 10f);
         Idle(30);
         Assert.True(bb.transform.rotation.eulerAngles.z > 5f);

@@ -241,7 +241,7 @@ public class ufoBBCtrl : MonoBehaviour
             transform.position += moveVec;
             if (transform.position.y >= POSY_3RD)
             {
-                goStars01.transform.position = new Vector3(0.0f, POSY_3RD, transform.position.z); // 星の位置を調整
+                myGoStars01.transform.position = new Vector3(0.0f, POSY_3RD, transform.position.z); // 星の位置を調整
                 mode++;
                 moveKind = eMoveKind.None;
                 // ウェポンポッド生成
