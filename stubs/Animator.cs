@@ -9,14 +9,6 @@ namespace UnityEngine
         private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         private readonly HashSet<string> triggers = new HashSet<string>();
 
-        // For the runner: the last trigger set, and whether a trigger is set (nothing consumes triggers here).
-        public string LastTrigger { get; private set; }
-
-        public bool IsTriggerSet(string name)
-        {
-            return triggers.Contains(name);
-        }
-
         public bool GetBool(string name)
         {
             bool value;
@@ -42,12 +34,6 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             triggers.Add(name);
-            LastTrigger = name;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            triggers.Remove(name);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
         // Seconds into the clip; Engine.Step advances it by the unscaled frame step while playing.
         public float time { get; set; }
 
-        public bool isPlaying { get; private set; }
+        internal bool isPlaying { get; private set; }
 
         // As in Unity, on by default. The source starts in the first Engine.Step after its Awake,
         // after the Starts of that frame (so a script's Start can set volume and time first).
@@ -29,12 +29,6 @@ namespace UnityEngine
             }
             isPlaying = true;
             Engine.RaiseSoundPlayed(this);
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-            time = 0f;
         }
 
         internal override void OnAwake()

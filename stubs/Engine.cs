@@ -49,7 +49,6 @@ namespace UnityEngine
         // The scene last loaded (null before any).
         public static string SceneName { get; private set; }
 
-        public static event Action<Text> TextChanged;
         public static event Action<AudioSource> SoundPlayed;
         public static event Action<string> SceneLoaded;
 
@@ -105,7 +104,6 @@ namespace UnityEngine
             scenes.Clear();
             SceneName = null;
             pendingLoad = null;
-            TextChanged = null;
             SoundPlayed = null;
             SceneLoaded = null;
             Input.Clear();
@@ -146,7 +144,7 @@ namespace UnityEngine
 
         // Runs build with Awake held back, then wakes what it made (as a scene load does): the builder can
         // set the scripts' fields after AddComponent and they are seen in Awake.
-        public static void Build(Action build)
+        internal static void Build(Action build)
         {
             buildDepth++;
             try
@@ -171,14 +169,6 @@ namespace UnityEngine
             g.isPrefab = true;
             prefabs.Add(g);
             return g;
-        }
-
-        internal static void RaiseTextChanged(Text text)
-        {
-            if (TextChanged != null)
-            {
-                TextChanged(text);
-            }
         }
 
         internal static void RaiseSoundPlayed(AudioSource source)

@@ -181,29 +181,6 @@ namespace UnityEngine
             return component != null;
         }
 
-        // This object first, then its children depth first; inactive objects only when asked.
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy)
-            {
-                return default(T);
-            }
-            T found = GetComponent<T>();
-            if (found != null)
-            {
-                return found;
-            }
-            foreach (Transform child in transformRef.children)
-            {
-                found = child.go.GetComponentInChildren<T>(includeInactive);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
         // Among the active objects of the scene.
         public static GameObject Find(string name)
         {

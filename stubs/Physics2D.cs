@@ -14,56 +14,16 @@ namespace UnityEngine
         Static = 2
     }
 
-    public enum ForceMode2D
-    {
-        Force = 0,
-        Impulse = 1
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center;
-        public Vector3 size;
-
-        public Bounds(Vector3 center, Vector3 size)
-        {
-            this.center = center;
-            this.size = size;
-        }
-
-        public Vector3 extents { get { return size * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
-
-        public override string ToString()
-        {
-            return "Center: " + center + ", Extents: " + extents;
-        }
-    }
-
     public sealed class Rigidbody2D : Component
     {
-        private float bodyMass = 1f;
-
         public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public RigidbodyType2D bodyType { get; set; } = RigidbodyType2D.Dynamic;
 
-        public float mass
-        {
-            get { return bodyMass; }
-            set { bodyMass = value > 0.0001f ? value : 0.0001f; }
-        }
-
-        // Force: velocity += force / mass * the fixed step.
+        // Force (mass 1): velocity += force * the fixed step.
         public void AddForce(Vector2 force)
         {
-            AddForce(force, ForceMode2D.Force);
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            velocity += mode == ForceMode2D.Impulse ? force / bodyMass : force / bodyMass * Engine.FrameStep;
+            velocity += force * Engine.FrameStep;
         }
 
         // The colliders attached to this body during the current fixed step.
@@ -74,7 +34,6 @@ namespace UnityEngine
             var rb = (Rigidbody2D)src;
             gravityScale = rb.gravityScale;
             bodyType = rb.bodyType;
-            bodyMass = rb.bodyMass;
         }
     }
 
@@ -92,23 +51,7 @@ namespace UnityEngine
             get { return Vector2.one; }
         }
 
-        // The box: size * |lossy scale|, centred at position + offset * scale.
-        public Bounds bounds
-        {
-            get
-            {
-                ComputeBounds();
-                return new Bounds(new Vector3((minX + maxX) * 0.5f, (minY + maxY) * 0.5f, transform.position.z),
-                    new Vector3(maxX - minX, maxY - minY, 0f));
-            }
-        }
-
         // The Rigidbody2D on this object or on the nearest ancestor.
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return FindBody(); }
-        }
-
         internal Rigidbody2D FindBody()
         {
             for (Transform t = go.transformRef; (object)t != null; t = t.parentRef)
@@ -126,6 +69,7 @@ namespace UnityEngine
             return null;
         }
 
+        // The box: size * |lossy scale|, centred at position + offset * scale.
         internal void ComputeBounds()
         {
             Transform t = go.transformRef;
@@ -188,18 +132,14 @@ namespace UnityEngine
     // What a script's OnCollisionEnter2D/Exit2D receives: collider and rigidbody are the other side's.
     public class Collision2D
     {
-        internal Collision2D(Collider2D collider, Rigidbody2D rigidbody, Collider2D otherCollider, Rigidbody2D otherRigidbody)
+        internal Collision2D(Collider2D collider, Rigidbody2D rigidbody)
         {
             this.collider = collider;
             this.rigidbody = rigidbody;
-            this.otherCollider = otherCollider;
-            this.otherRigidbody = otherRigidbody;
         }
 
         public Collider2D collider { get; private set; }
-        public Rigidbody2D rigidbody { get; private set; }
-        public Collider2D otherCollider { get; private set; }
-        public Rigidbody2D otherRigidbody { get; private set; }
+        private readonly Rigidbody2D rigidbody;
 
         // As in Unity: the other side's Rigidbody2D object if it has one, else its collider's object.
         public GameObject gameObject
@@ -243,7 +183,7 @@ namespace UnityEngine
             }
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+        internal static bool GetIgnoreLayerCollision(int layer1, int layer2)
         {
             return (ignoreMasks[layer1 & 31] & (1 << (layer2 & 31))) != 0;
         }
@@ -556,8 +496,8 @@ namespace UnityEngine
                 else
                 {
                     int msg = m.Key == Kind.Exit ? MessageTable.CollisionExit : MessageTable.CollisionEnter;
-                    Deliver(c.a, c.bodyA, msg, new Collision2D(c.b, c.bodyB, c.a, c.bodyA));
-                    Deliver(c.b, c.bodyB, msg, new Collision2D(c.a, c.bodyA, c.b, c.bodyB));
+                    Deliver(c.a, c.bodyA, msg, new Collision2D(c.b, c.bodyB));
+                    Deliver(c.b, c.bodyB, msg, new Collision2D(c.a, c.bodyA));
                 }
             }
         }

@@ -4,7 +4,7 @@ namespace UnityEngine
     public static class Time
     {
         private static float scale = 1f;
-        internal static double timeD;
+        internal static double timeD;   // scaled seconds since Engine.Reset
 
         // The frame step (Engine.FrameStep) times timeScale.
         public static float deltaTime { get; private set; } = Engine.FrameStep;
@@ -17,13 +17,7 @@ namespace UnityEngine
             set { scale = value < 0f ? 0f : value; }
         }
 
-        // Scaled seconds since the start (Engine.Reset).
-        public static float time
-        {
-            get { return (float)timeD; }
-        }
-
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static void BeginFrame(int frame)
         {

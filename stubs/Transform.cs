@@ -52,7 +52,7 @@ namespace UnityEngine
             set { localScl = value; }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {

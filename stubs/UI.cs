@@ -20,22 +20,10 @@ namespace UnityEngine.UI
     {
         private string value = "";
 
-        // Setting a different value raises Engine.TextChanged (not for prefabs).
         public string text
         {
             get { return value; }
-            set
-            {
-                if (this.value == value)
-                {
-                    return;
-                }
-                this.value = value;
-                if ((object)go != null && !go.isPrefab && !destroyed)
-                {
-                    Engine.RaiseTextChanged(this);
-                }
-            }
+            set { this.value = value; }
         }
 
         internal override void CopyFrom(Component src)
