@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine): 2D physics with plain axis-aligned boxes (rotation is ignored).
+// Stand-in for Unity (UnityEngine): 2D physics with plain axis-aligned boxes (a turned box is taken as the box that bounds it).
 // Each fixed step: gravity, dynamic bodies move along x then y and are pushed out of solid colliders
 // (that axis's velocity becomes 0; a body resting on a surface slides against its friction), kinematic bodies move by their velocity; then trigger and collision
 // messages go to the scripts on both sides (the collider's object and its Rigidbody2D's object).
@@ -69,18 +69,24 @@ namespace UnityEngine
             return null;
         }
 
-        // The box: size * |lossy scale|, centred at position + offset * scale.
+        // The box: size * |lossy scale|, centred at position + offset * scale, both turned by the world rotation;
+        // a turned box is taken as the axis-aligned box that bounds it.
         internal void ComputeBounds()
         {
             Transform t = go.transformRef;
             Vector3 p = t.position;
             Vector3 s = t.lossyScale;
             Vector2 size = BoxSize;
-            Vector2 off = offset;
-            float cx = p.x + off.x * s.x;
-            float cy = p.y + off.y * s.y;
-            float hx = Math.Abs(size.x * s.x) * 0.5f;
-            float hy = Math.Abs(size.y * s.y) * 0.5f;
+            float angle = t.WorldEuler().z;
+            Vector3 off = Transform.Turn(new Vector3(offset.x * s.x, offset.y * s.y, 0f), angle);
+            float cos = Math.Abs((float)Math.Cos(angle * Math.PI / 180.0));
+            float sin = Math.Abs((float)Math.Sin(angle * Math.PI / 180.0));
+            float w = Math.Abs(size.x * s.x) * 0.5f;
+            float h = Math.Abs(size.y * s.y) * 0.5f;
+            float cx = p.x + off.x;
+            float cy = p.y + off.y;
+            float hx = cos * w + sin * h;
+            float hy = sin * w + cos * h;
             minX = cx - hx;
             maxX = cx + hx;
             minY = cy - hy;

@@ -1,6 +1,6 @@
 // Stand-in for Unity (UnityEngine): Transform and RectTransform.
-// Plain 2D model: a world position is the parent's world position plus localPosition (the parent's
-// rotation and scale do not move children); a world rotation is the sum of the euler angles up the chain.
+// Plain 2D model: a world position is the parent's world position plus localPosition scaled by the parent's
+// scale and turned by its rotation about z, up the chain; a world rotation is the sum of the euler angles up the chain.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,21 +29,32 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get
-            {
-                Vector3 p = localPos;
-                for (Transform t = parentRef; (object)t != null; t = t.parentRef)
-                {
-                    p.x += t.localPos.x;
-                    p.y += t.localPos.y;
-                    p.z += t.localPos.z;
-                }
-                return p;
-            }
-            set
-            {
-                localPos = parentRef == null ? value : value - parentRef.position;
-            }
+            get { return parentRef == null ? localPos : parentRef.TransformPoint(localPos); }
+            set { localPos = parentRef == null ? value : parentRef.InverseTransformPoint(value); }
+        }
+
+        // A point of this transform's local space in the world: scaled, turned about z, moved, up the chain.
+        private Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 q = localPos + Turn(new Vector3(p.x * localScl.x, p.y * localScl.y, p.z * localScl.z), localEuler.z);
+            return parentRef == null ? q : parentRef.TransformPoint(q);
+        }
+
+        private Vector3 InverseTransformPoint(Vector3 w)
+        {
+            Vector3 p = Turn((parentRef == null ? w : parentRef.InverseTransformPoint(w)) - localPos, -localEuler.z);
+            return new Vector3(
+                localScl.x != 0 ? p.x / localScl.x : 0f,
+                localScl.y != 0 ? p.y / localScl.y : 0f,
+                localScl.z != 0 ? p.z / localScl.z : 0f);
+        }
+
+        internal static Vector3 Turn(Vector3 v, float degrees)
+        {
+            double r = degrees * Math.PI / 180.0;
+            float c = (float)Math.Cos(r);
+            float s = (float)Math.Sin(r);
+            return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
         }
 
         public Vector3 localScale
@@ -81,7 +92,7 @@ namespace UnityEngine
             }
         }
 
-        private Vector3 WorldEuler()
+        internal Vector3 WorldEuler()
         {
             Vector3 e = localEuler;
             for (Transform t = parentRef; (object)t != null; t = t.parentRef)

@@ -311,10 +311,13 @@ public class EnemyTests : GameTest
         Wait(() => Clone("bGnd") == null, 500);
         Assert.True(Pos(bb).y < -2.5f);
         Wait(() => pods().Length == 4, 400);
+        Vector3 pod = Pos(pods()[0]), at = Pos(bb);
         Assert.InRange(Pos(stars).y, 1.2f, 1.25f);
         Assert.True(stars.transform.rotation.eulerAngles.z > 10f);
         Idle(30);
         Assert.True(bb.transform.rotation.eulerAngles.z > 5f);
+        Assert.Equal(at, Pos(bb));
+        Assert.True(Math.Abs(Pos(pods()[0]).x - pod.x) + Math.Abs(Pos(pods()[0]).y - pod.y) > 0.2f);   // carried round
         Assert.Equal(0f, pods()[0].transform.rotation.eulerAngles.z, 2);
         shootPods();
         Wait(() => bb.layer == NameLyr.Enemy, 90);
