@@ -30,10 +30,16 @@ public class GameSceneTests : GameTest
         LoadSlot(0);
         Assert.Equal(GameInfo.SNum.Home, GameInfo.StageNum);
         Assert.Contains("bgm: BugiiBeer", Log.ToString());
+        Press(KeyCode.Z);                          // button A rebound to K in the game
+        Press(KeyCode.DownArrow, KeyCode.V);
+        Press(KeyCode.UpArrow, KeyCode.V);
+        Press(KeyCode.K, KeyCode.Return);
+        Press(KeyCode.Escape);
         Hold(KeyCode.RightArrow, 115);
         Assert.Contains("ソファーにすわる", Shown("MsgL"));
         Press(KeyCode.UpArrow, 30);
         Assert.Equal(GameInfo.States.MoveSelect, GameInfo.State);
+        Assert.Contains("開始\u3000\u3000：K", Shown("MsgL"));
         Assert.Equal("Stage：02", Shown("HukiText"));
         Press(KeyCode.LeftArrow);
         Assert.Equal("Stage：01", Shown("HukiText"));
@@ -43,7 +49,7 @@ public class GameSceneTests : GameTest
 
         Press(KeyCode.UpArrow, 30);
         Press(KeyCode.RightArrow);
-        Press(KeyCode.V);
+        Press(KeyCode.K);
         Assert.Equal(GameInfo.SNum.Stage2, GameInfo.StageNum);
         Assert.Equal(0, GameInfo.AreaNum);
     }
@@ -70,8 +76,8 @@ public class AreaTests : GameTest
         float x = fh.transform.position.x;
         Hold(KeyCode.RightArrow, 30);
         Assert.True(fh.transform.position.x > x + 1f);
-        Hold(KeyCode.X, 20);
-        Assert.InRange(fh.transform.rotation.eulerAngles.z, 50f, 70f);
+        Hold(KeyCode.X, 30);
+        Assert.Equal(90f, fh.transform.rotation.eulerAngles.z, 0);
         Hold(KeyCode.DownArrow, 60);
         Assert.True(GameInfo.FlagSetFH);
         Assert.Contains("sound: seFHCtrlOff", Log.ToString());
@@ -84,6 +90,11 @@ public class AreaTests : GameTest
         Press(KeyCode.C, 15);
         Assert.True(Heroine().transform.position.y > y + 0.5f);
         Assert.Contains("sound: seJump01", Log.ToString());
+
+        // upright, the 1.2 x 0.4 foothold holds her about 1.2 above the ground, higher than flat (-2.2)
+        Heroine().transform.position = fh.transform.position + new Vector3(0f, 1.5f, 0f);
+        Idle(40);
+        Assert.InRange(Heroine().transform.position.y, -1.5f, -1.2f);
     }
 
     [Fact]
@@ -99,6 +110,18 @@ public class AreaTests : GameTest
         string[] save = File.ReadAllLines(SlotPath(0));
         Assert.StartsWith("0,0,1,1,1,1,", save[2]);
         Assert.StartsWith("0,1,0,", save[3]);
+
+        // 1-2 in the default シープ mode: over the gap with a jump and the air jump to the sheep
+        for (int i = 0; i < 120 && Heroine().transform.position.x > 2f; i++)
+        {
+            Runner.Frame(KeyCode.LeftArrow);
+        }
+        Runner.Frame(KeyCode.LeftArrow, KeyCode.C);
+        Hold(KeyCode.LeftArrow, 15);
+        Runner.Frame(KeyCode.LeftArrow, KeyCode.X);
+        Hold(KeyCode.LeftArrow, 45);
+        Idle(60);
+        Assert.Equal(2, GameInfo.AreaNum);
     }
 }
 
@@ -146,7 +169,7 @@ public class MissTests : GameTest
     {
         WriteSlot(0, 1, 1, 1, eventNum: 2);
         LoadSlot(0);
-        Hold(KeyCode.LeftArrow, 20);
+        Hold(KeyCode.LeftArrow, 75);
         Idle(80);
         Assert.Contains("sound: seMiss", Log.ToString());
         Idle(40);
