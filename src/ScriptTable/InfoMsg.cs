@@ -615,9 +615,9 @@ public static class InfoMsg
     public static readonly List<string> MsgSfrSitL = new List<string>()
     {
         "えらぶ\u3000：←→",
-		"開始\u3000\u3000：" + Option.KeyBtnA.ToString(),
+		"開始\u3000\u3000：【A】",
         "立ち上がる",
-		"\u3000\u3000\u3000\u3000：" + Option.KeyBtnB.ToString()
+		"\u3000\u3000\u3000\u3000：【B】"
     };
 
     //ソファーに座った時用

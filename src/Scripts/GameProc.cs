@@ -93,7 +93,7 @@ public class GameProc : MonoBehaviour
 
     public void StartBGMNormal(GameInfo.SNum stageNum)
     {
-        scBGMPlayerCtrl.StartBGMNormal(stageNum, GameInfo.AreaNum);
+        scBGMPlayerCtrl.StartBGMNormal(stageNum, 0);
     }
 
     public void SetBGMVolume()
