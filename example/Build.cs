@@ -58,11 +58,10 @@ public static class Build
         return c;
     }
 
-    public static BoxCollider2D Box(GameObject go, float w, float h, bool trigger = false, float ox = 0f, float oy = 0f)
+    public static BoxCollider2D Box(GameObject go, float w, float h, bool trigger = false)
     {
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(w, h);
-        box.offset = new Vector2(ox, oy);
         box.isTrigger = trigger;
         return box;
     }

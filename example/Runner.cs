@@ -1,6 +1,6 @@
-// Unity's part: boots the game (prefabs, scenes, the layer matrix, the data folder), runs the frames with the
-// keys held, and prints what a player would see and hear change: shown texts, portraits, sounds and BGM,
-// scenes, the stage and area, the game state and the heroine's position.
+// Unity's part: boots the game (prefabs, scenes, the project's layers, layer matrix and version, the data
+// folder), runs the frames with the keys held, and prints what a player would see and hear change: shown
+// texts, portraits, sounds and BGM, scenes, the stage and area, the game state and the heroine's position.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,16 +15,16 @@ public static class Runner
     static string lastArea, lastState, lastHeroine, lastPortraits;
 
     /// <summary>Starts the game as Unity would: TitleScene first, saves and options under dataPath.</summary>
-    public static void Boot(string dataPath, TextWriter writer, int seed = 0)
+    public static void Boot(string dataPath, TextWriter writer)
     {
         Engine.Reset();
-        UnityEngine.Random.InitState(seed);
         output = writer ?? TextWriter.Null;
         shownTexts.Clear();
         started.Clear();
         lastArea = lastState = lastHeroine = lastPortraits = null;
         Application.dataPath = Path.GetFullPath(dataPath);
         Application.persistentDataPath = Application.dataPath;
+        Application.version = "1.0.0";
         SetLayerMatrix();
         Prefabs.Create();
         Scenes.Register();
@@ -34,9 +34,12 @@ public static class Runner
         Watch();
     }
 
-    /// <summary>The project's layer collision matrix: UI touches nothing, pictures only the ground, HitCharOnly only Char.</summary>
+    /// <summary>The project's layers (Unity's built-in ones, then its own from 8 on) and their collision matrix:
+    /// UI touches nothing, pictures only the ground, HitCharOnly only Char.</summary>
     static void SetLayerMatrix()
     {
+        Engine.SetLayerNames("Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
+            "Ground", "Wall", "Char", "FH", "Rim", "HitCharOnly", "Enemy", "Effect", "Picture");
         int ui = LayerMask.NameToLayer(NameLyr.StrUI);
         int picture = LayerMask.NameToLayer(NameLyr.StrPicture);
         int hitCharOnly = LayerMask.NameToLayer(NameLyr.StrHitCharOnly);
@@ -70,7 +73,7 @@ public static class Runner
     }
 
     /// <summary>A typed line: the keys held by their KeyCode names, and "xN" to hold them N frames.</summary>
-    public static bool Play(string line)
+    public static void Play(string line)
     {
         var keys = new List<KeyCode>();
         int count = 1;
@@ -88,12 +91,11 @@ public static class Runner
             if (!Enum.TryParse(word, true, out key))
             {
                 Console.Error.WriteLine("unknown key: " + word);
-                return false;
+                return;
             }
             keys.Add(key);
         }
         Frames(count, keys.ToArray());
-        return true;
     }
 
     static void Print(string line)

@@ -20,12 +20,6 @@ namespace UnityEngine
             bools[name] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            int value;
-            return ints.TryGetValue(name, out value) ? value : 0;
-        }
-
         public void SetInteger(string name, int value)
         {
             ints[name] = value;

@@ -6,12 +6,9 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        LinuxPlayer = 13
     }
 
     public static class Application
@@ -38,7 +35,8 @@ namespace UnityEngine
             set { persistent = value; }
         }
 
-        public static string version { get; set; } = "1.0.0";
+        // The project's version, one of its settings: set by the runner.
+        public static string version { get; set; }
 
         // Ends the runner's run: sets Engine.QuitRequested.
         public static void Quit()
@@ -51,21 +49,15 @@ namespace UnityEngine
     public static class Screen
     {
         public static bool fullScreen { get; set; }
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width;
-            Screen.height = height;
             fullScreen = fullscreen;
         }
 
         internal static void Reset()
         {
             fullScreen = false;
-            width = 1280;
-            height = 720;
         }
     }
 
@@ -86,11 +78,6 @@ namespace UnityEngine
             {
                 level = index;
             }
-        }
-
-        public static int GetQualityLevel()
-        {
-            return level;
         }
 
         internal static void Reset()

@@ -92,7 +92,7 @@ namespace UnityEngine
 
         // Back to a blank engine: every object and prefab destroyed, scenes and event handlers dropped,
         // input, time, Random (seed 0), gravity and the layer matrix back to their defaults.
-        // Application.dataPath, persistentDataPath and version are kept.
+        // Application.dataPath, persistentDataPath and version, and the layer names, are kept.
         public static void Reset()
         {
             DestroyScene();
@@ -117,6 +117,19 @@ namespace UnityEngine
             physicsTime = 0;
             buildDepth = 0;
             anyDead = false;
+        }
+
+        // The project's layer names (its settings), index = layer number; kept by Reset.
+        public static void SetLayerNames(params string[] names)
+        {
+            LayerMask.layerNumbers.Clear();
+            for (int i = 0; i < names.Length; i++)
+            {
+                if (names[i] != null)
+                {
+                    LayerMask.layerNumbers[names[i]] = i;
+                }
+            }
         }
 
         public static void RegisterScene(string name, Action build)

@@ -1,7 +1,6 @@
 // Stand-in for Unity (UnityEngine): Vector2, Vector3, Quaternion, Color, Mathf, Random and LayerMask.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -49,11 +48,6 @@ namespace UnityEngine
         public bool Equals(Vector2 other) { return x.Equals(other.x) && y.Equals(other.y); }
         public override bool Equals(object other) { return other is Vector2 && Equals((Vector2)other); }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-        }
     }
 
     public struct Vector3 : IEquatable<Vector3>
@@ -107,11 +101,6 @@ namespace UnityEngine
         public bool Equals(Vector3 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z); }
         public override bool Equals(object other) { return other is Vector3 && Equals((Vector3)other); }
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-        }
     }
 
     // Holds euler angles (degrees, 0..360) rather than a real quaternion; in 2D only z matters.
@@ -152,11 +141,6 @@ namespace UnityEngine
             angle %= 360f;
             return angle < 0f ? angle + 360f : angle;
         }
-
-        public override string ToString()
-        {
-            return "Euler" + euler.ToString();
-        }
     }
 
     public struct Color
@@ -179,11 +163,6 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-        }
     }
 
     public static class Mathf
@@ -216,34 +195,10 @@ namespace UnityEngine
         }
     }
 
-    // The layers of the game's project (see NameLyr): built-in ones, then the user layers from 8 on.
+    // The layers' names are the project's settings: the runner gives them (Engine.SetLayerNames).
     public struct LayerMask
     {
-        private static readonly string[] layerNames = new string[32];
-        private static readonly Dictionary<string, int> layerNumbers = new Dictionary<string, int>();
-
-        static LayerMask()
-        {
-            string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-            for (int i = 0; i < builtIn.Length; i++)
-            {
-                layerNames[i] = builtIn[i];
-            }
-            string[] user = { "Ground", "Wall", "Char", "FH", "Rim", "HitCharOnly", "Enemy", "Effect", "Picture" };
-            for (int i = 0; i < user.Length; i++)
-            {
-                layerNames[8 + i] = user[i];
-            }
-            for (int i = 0; i < layerNames.Length; i++)
-            {
-                if (layerNames[i] != null)
-                {
-                    layerNumbers[layerNames[i]] = i;
-                }
-            }
-        }
-
-        public int value;
+        internal static readonly Dictionary<string, int> layerNumbers = new Dictionary<string, int>();
 
         public static int NameToLayer(string layerName)
         {

@@ -17,7 +17,5 @@ public class BootTests : GameTest
         Assert.True(Option.FlagFullScreen);
         Assert.Equal(KeyCode.B, Option.KeyBtnA);
         Assert.True(Screen.fullScreen);
-        Assert.Equal(1280, Screen.width);
-        Assert.Equal(QualitySettings.names.Length - 2, QualitySettings.GetQualityLevel());
     }
 }

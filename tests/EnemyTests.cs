@@ -1,5 +1,6 @@
 // Job 15: the enemies and gimmicks of stages 1 and 2, played with keys through the real scripts.
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -136,9 +137,10 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void MauTakesThreeStompsBetweenDivesAndFreesTheSheep()
+    public void MauTakesThreeStompsBetweenDivesAndItsSheepClearsTheStage()
     {
         Play(1, 9);
+        Assert.Contains("bgm: MiracleMAXDaekness", Log.ToString());
         Press(KeyCode.V, 3);
         GameObject mau = Clone("mau"), atk = mau.transform.Find("AtkEfc").gameObject;
         Wait(() => Pos(mau).x < 5.5f, 300);
@@ -163,9 +165,12 @@ public class EnemyTests : GameTest
         Idle(20);
         Near(mau, 0.4f, 1f);
         Wait(() => Clone("Sheep") != null, 30);
+        Wait(() => Find<ClrCtrl>() != null && Find<ClrCtrl>().goImageClr01.enabled, 100);
         Wait(() => GameInfo.StageNum == GameInfo.SNum.Home, 200);
+        Assert.Matches(@"bgm: MiracleMAXDaekness[\s\S]*bgm: Supanite[\s\S]*sound: seClearStage", Log.ToString());
         Assert.Equal(1, Heard("seClearStage"));
         Assert.Equal(2, SysData.ThisData.NewStage);
+        Assert.StartsWith("0,0,0,0,0,2,", File.ReadAllLines(SlotPath(0))[2]);
     }
 
     [Fact]

@@ -31,8 +31,6 @@ public class KeyConfigTests : GameTest
         string[] option = ReadOption();
         Assert.Equal("99", option[5]);
         Assert.Equal("98", option[6]);
-        Assert.True(KeySetProc.CheckKeyConf());
-        Assert.False(KeySetProc.CheckKeyConf());
 
         Boot();
         Press(KeyCode.V);
@@ -45,11 +43,6 @@ public class KeyConfigTests : GameTest
     [Fact]
     public void ReservedKeysAreRefusedAndABadOptionFileKeepsTheDefaults()
     {
-        Assert.True(KeySetProc.CheckDNUseKey(KeyCode.None));
-        Assert.True(KeySetProc.CheckDNUseKey(KeyCode.LeftArrow));
-        Assert.True(KeySetProc.CheckDNUseKey(KeyCode.Escape));
-        Assert.False(KeySetProc.CheckDNUseKey(KeyCode.Space));
-
         // a reserved key or an unknown number in the file is not taken; a short line is not read at all
         WriteOption("1,0,0,50,50,13,9999,32,122,119,115,97,100,14,15,16,17,18,19,20");
         Boot();

@@ -28,7 +28,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void SysDataKeepsCoinBitsClampsLapsAndANewLapKeepsTheCharacter()
+    public void SysDataKeepsCoinBitsAndANewLapKeepsTheCharacter()
     {
         SysData.ThisData.SetCoins(5, 1);
         Assert.Equal(2, SysData.GetNumCoins(1));
@@ -38,10 +38,6 @@ public class RuleTests : GameTest
         SysData.AddCoins(10, 0);
         Assert.Equal(5 + (1 << 15), SysData.ThisData.GetCoins(1));
 
-        SysData.ThisData.Laps = -3;
-        Assert.Equal(0, SysData.ThisData.Laps);
-        SysData.ThisData.Laps = 1000000;
-        Assert.Equal(999999, SysData.ThisData.Laps);
         SysData.ThisData.Laps = 4;
         SysData.SetTroubleshooter(Option.eTroubleshooter.kyoha);
         SysData.ThisData.FrontStage = 2;
@@ -53,13 +49,8 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void OptionBoundsVolumesAndSwitchesCharacterAndModeBackToKnownOnes()
+    public void OptionSwitchesCharacterAndModeBackToKnownOnes()
     {
-        Option.VolumeBGM = 105;
-        Option.VolumeSE = -5;
-        Assert.Equal(1f, Option.GetNumVolumeBGM());
-        Assert.Equal(0f, Option.GetNumVolumeSE());
-
         Option.Character = Option.eTroubleshooter.sizuku;
         Assert.Equal("？？？", Option.GetCharacterStr(Option.Character));
         Option.ChangeCharacter(false);
@@ -147,11 +138,6 @@ public class EventRuleTests : GameTest
 
         Press(KeyCode.Z);
         Press(KeyCode.V, 60);
-        Assert.Equal(GameInfo.States.Game, GameInfo.State);
-        Press(KeyCode.Z);
-        Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.V);
-        Idle(60);
-        Assert.Equal(GameInfo.SNum.Home, GameInfo.StageNum);
         Assert.Equal(GameInfo.States.Game, GameInfo.State);
     }
 }

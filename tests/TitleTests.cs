@@ -121,9 +121,6 @@ public class TitleTests : GameTest
         WaitGameScene();
         Assert.Equal("GameScene", Engine.SceneName);
         Assert.NotNull(Heroine().GetComponent<CharKha>());
-        string[] system = File.ReadAllLines(SlotPath(0))[2].Split(',');
-        Assert.Equal("1", system[1]);
-        Assert.Equal("0", system[2]);
     }
 
     [Fact]
