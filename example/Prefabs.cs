@@ -256,7 +256,7 @@ public static class Prefabs
         Pic("bk_hata01", 5.5f, -2.0f);
         Msg("bk_hsk01", 0.8f, 0.8f, -3.5f, 1.5f, 0, InfoMsg.eMsgNameStg01.A6_bk_hsk, 0);
 
-        Step("ground1_0", World.SIZE_1MAP * 1.5f, 2.7f);   // StageData01: 1-2 has a gap of 2.8 between two, 1-8 a raised one from x 3.3
+        Step("ground1_0", World.SIZE_1MAP * 1.5f, 2.7f);   // StageData01: a gap of 2.8 in 1-2
         Step("step_Daikei", 2.0f, 1.0f, 0f, World.POS_BTM_Y + 0.5f);
         Step("stepStg01_01", 1.2f, 0.3f);
         foreach (string mv in new[] { "stepMvStg01_01", "stepMvStg01_02" })

@@ -1,4 +1,5 @@
-// Stand-in for Unity (UnityEngine): 2D physics with plain axis-aligned boxes (a turned box is taken as the box that bounds it).
+// Stand-in for Unity (UnityEngine): 2D physics with plain axis-aligned boxes (a turned box is taken as the
+// box that bounds it).
 // Each fixed step: gravity, dynamic bodies move along x then y and are pushed out of solid colliders
 // (that axis's velocity becomes 0; a body resting on a surface slides against its friction), kinematic bodies move by their velocity; then trigger and collision
 // messages go to the scripts on both sides (the collider's object and its Rigidbody2D's object).

@@ -1,6 +1,7 @@
 // Stand-in for Unity (UnityEngine): Transform and RectTransform.
 // Plain 2D model: a world position is the parent's world position plus localPosition scaled by the parent's
-// scale and turned by its rotation about z, up the chain; a world rotation is the sum of the euler angles up the chain.
+// scale and turned by its rotation about z, up the chain; a world rotation is the sum of the euler angles
+// up the chain.
 using System;
 using System.Collections;
 using System.Collections.Generic;
