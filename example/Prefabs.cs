@@ -330,6 +330,8 @@ public static class Prefabs
         GameObject egt = MapObj("egt01");
         Box(egt, 0.6f, 0.6f, true);
         Build.Add<EgtCtrl>(egt, e => e.egt01X = Get("egt01X"));
+        Build.Add<ObjMsgCtrl>(egt);
+        Build.Add<msgObjCtrl>(egt, m => m.type = msgObjCtrl.eObjType.objWarp);
 
         Pic("piMau");
         Sheep("Sheep");

@@ -115,6 +115,7 @@ public class EnemyTests : GameTest
         Hold(KeyCode.LeftArrow, 18);
         Idle(30);
         Assert.Equal(1, Heard("seWarp"));
+        Assert.StartsWith("エスケープゴート", Shown("MsgR"));
         Assert.Equal(Pos(Clone("egt01X")).x, Pos(Heroine()).x, 0);
         Assert.Equal(GameInfo.States.Game, GameInfo.State);
     }

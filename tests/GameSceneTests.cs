@@ -215,6 +215,7 @@ public class StoryTests : GameTest
         Assert.Equal(GameInfo.States.Game, GameInfo.State);
         Assert.Equal("", Shown("EventText"));
         Assert.False(GameObject.Find("EventWindow").GetComponent<Image>().enabled);
+        Assert.DoesNotContain(Engine.Objects, go => go.GetComponent<UICharCtrl>() != null);
     }
 
     [Fact]

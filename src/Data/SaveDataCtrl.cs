@@ -38,6 +38,7 @@ public class SaveDataCtrl : MonoBehaviour
             try
             {
                 Directory.CreateDirectory(GetDirPath());
+                retFlag = true;
             }
             catch (System.UnauthorizedAccessException)
             {
@@ -307,6 +308,10 @@ public class SaveDataCtrl : MonoBehaviour
                             break;
                         }
                         rowCount++;
+                    }
+                    if (rowCount < MAX_ROW_SYS)
+                    {
+                        flagSucc = false;
                     }
                 }
             }

@@ -59,6 +59,10 @@ public class msgObjCtrl : MonoBehaviour
                 timerWait = TIME_WAIT_SET_BOARD;
                 (GetComponent<BoxCollider2D>()).enabled = false;
             }
+            else if (type == eObjType.objWarp)
+            {
+                num = WorkObjWarp();
+            }
             else if (type == eObjType.objKmr)
             {
                 num = WorkObjKmr();

@@ -37,7 +37,7 @@ public class CoinCtrl: MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // check player / plEx
-        if (other.tag == NameTag.Player || other.tag == NameTag.PLEX)
+        if (!flagGet && (other.tag == NameTag.Player || other.tag == NameTag.PLEX))
         {
             Instantiate(goClrRing, this.transform.position, Quaternion.identity, transform.parent);
             scGameProc.PlaySE(SeCtrlForGP.SEs.GetCoin);

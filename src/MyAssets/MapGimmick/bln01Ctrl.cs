@@ -45,7 +45,7 @@ public class bln01Ctrl : MonoBehaviour
     //-------------------------------------------------
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.tag == NameTag.Efc || other.tag == NameTag.FH || other.tag == NameTag.Player || other.tag == NameTag.Enemy)
+        if (!flagDel && (other.tag == NameTag.Efc || other.tag == NameTag.FH || other.tag == NameTag.Player || other.tag == NameTag.Enemy))
         {
             flagDel = true;
             animator.SetTrigger(AnmTrg.DmgTrigger);

@@ -120,6 +120,10 @@ public class BGMPlayerCtrl : MonoBehaviour
             baseVolBGM_C = buffAudioSource.volume;
             buffAudioSource.volume = baseVolBGM_C * Option.GetNumVolumeBGM();
         }
+        else
+        {
+            NowBGM = Bgms.None;
+        }
     }
 
     private GameObject GetTitle(Bgms title)

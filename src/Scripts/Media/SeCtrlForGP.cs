@@ -71,9 +71,9 @@ public class SeCtrlForGP : MonoBehaviour {
     {
         if (FolderSE != null)
         {
-            foreach (Transform buff in FolderSE.transform)
+            for (int i = FolderSE.transform.childCount - 1; i >= 0; i--)
             {
-                DestroyImmediate(buff.gameObject);
+                DestroyImmediate(FolderSE.transform.GetChild(i).gameObject);
             }
         }
     }

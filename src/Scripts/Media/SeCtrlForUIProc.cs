@@ -46,9 +46,9 @@ public class SeCtrlForUIProc : MonoBehaviour {
     {
         if (FolderSE != null)
         {
-            foreach (Transform buff in FolderSE.transform)
+            for (int i = FolderSE.transform.childCount - 1; i >= 0; i--)
             {
-                DestroyImmediate(buff.gameObject);
+                DestroyImmediate(FolderSE.transform.GetChild(i).gameObject);
             }
         }
     }

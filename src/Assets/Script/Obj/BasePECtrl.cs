@@ -114,7 +114,7 @@ public abstract class BasePECtrl : MonoBehaviour
                 {
                     if (nowY <= STUCK_G_POSY)
                     {
-                        float newY = World.POS_BTM_Y + coll2D.size.y * 0.5f + 0.25f;
+                        float newY = World.POS_BTM_Y + coll2D.size.y * 0.5f - coll2D.offset.y + 0.25f;
                         transform.position = new Vector3(transform.position.x,
                                                         newY, transform.position.z);
                         rigid2D.velocity = new Vector2(rigid2D.velocity.x, 1);

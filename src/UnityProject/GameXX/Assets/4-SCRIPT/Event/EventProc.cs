@@ -558,7 +558,7 @@ public class EventProc : MonoBehaviour
 
 		if (imgTChar != null)
         {
-			DestroyImmediate(imgTChar);
+			DestroyImmediate(imgTChar.gameObject);
 		}
 	}
 
@@ -572,7 +572,7 @@ public class EventProc : MonoBehaviour
 
 		if (imgTCharNext != null)
 		{
-			DestroyImmediate(imgTCharNext);
+			DestroyImmediate(imgTCharNext.gameObject);
 		}
 	}
     #endregion
