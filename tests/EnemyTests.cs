@@ -1,4 +1,4 @@
-// Job 15: the enemies and gimmicks of stages 1 and 2, played with keys through the real scripts.
+// The enemies and gimmicks of stages 1 and 2, played with keys through the real scripts.
 using System;
 using System.IO;
 using System.Linq;

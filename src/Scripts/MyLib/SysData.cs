@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Runtime.Serialization;
 
 /// <summary>
-/// １　システムデータ
+/// システムデータ
 /// </summary>
 [DataContract]
 public static class SysData {
