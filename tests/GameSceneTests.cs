@@ -169,7 +169,7 @@ public class MenuTests : GameTest
         Press(KeyCode.DownArrow, KeyCode.V);
         Assert.Contains("ゲームモード※", Shown("OptionText"));
         Press(KeyCode.LeftArrow);
-        Assert.Equal(Option.GemeModes.Goat, Option.GemeMode);
+        Assert.Equal(Option.GameModes.Goat, Option.GameMode);
         Assert.True(CharCtrl.FlagReInit);
         Press(KeyCode.C);
         Press(KeyCode.C);

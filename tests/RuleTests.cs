@@ -57,11 +57,11 @@ public class RuleTests : GameTest
         Assert.Equal(Option.eTroubleshooter.sachi, Option.Character);
         Option.ChangeCharacter(true);
         Assert.Equal(Option.eTroubleshooter.kyoha, Option.Character);
-        Option.GemeMode = Option.GemeModes.Trick;
+        Option.GameMode = Option.GameModes.Trick;
         Option.ChangeGameMode(true);
-        Assert.Equal(Option.GemeModes.Sheep, Option.GemeMode);
+        Assert.Equal(Option.GameModes.Sheep, Option.GameMode);
         Option.ChangeGameMode(false);
-        Assert.Equal(Option.GemeModes.Goat, Option.GemeMode);
+        Assert.Equal(Option.GameModes.Goat, Option.GameMode);
     }
 
     [Fact]

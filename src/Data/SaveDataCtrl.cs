@@ -227,33 +227,33 @@ public class SaveDataCtrl : MonoBehaviour
 
     public void SaveOption()
     {
-        StringBuilder bildStr = new StringBuilder();
+        StringBuilder buildStr = new StringBuilder();
         int flagInt = (Option.FlagFullScreen == true) ? 1 : 0;
 
-        bildStr.Append(Option.VER_OPTION.ToString() + SEP.ToString());
-        bildStr.Append(Option.InfoClear.ToString() + SEP.ToString());
-        bildStr.Append(flagInt.ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.VolumeBGM).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.VolumeSE).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.KeyBtnA).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.KeyBtnB).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.KeyBtnC).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.KeyBtnD).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.Key2ndUp).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.Key2ndDown).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.Key2ndLeft).ToString() + SEP.ToString());
-        bildStr.Append(((int)Option.Key2ndRight).ToString() + SEP.ToString());
-        bildStr.Append("14" + SEP.ToString());
-        bildStr.Append("15" + SEP.ToString());
-        bildStr.Append("16" + SEP.ToString());
-        bildStr.Append("17" + SEP.ToString());
-        bildStr.Append("18" + SEP.ToString());
-        bildStr.Append("19" + SEP.ToString());
-        bildStr.Append("20");    //end is NO-COMMA
+        buildStr.Append(Option.VER_OPTION.ToString() + SEP.ToString());
+        buildStr.Append(Option.InfoClear.ToString() + SEP.ToString());
+        buildStr.Append(flagInt.ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.VolumeBGM).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.VolumeSE).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.KeyBtnA).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.KeyBtnB).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.KeyBtnC).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.KeyBtnD).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.Key2ndUp).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.Key2ndDown).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.Key2ndLeft).ToString() + SEP.ToString());
+        buildStr.Append(((int)Option.Key2ndRight).ToString() + SEP.ToString());
+        buildStr.Append("14" + SEP.ToString());
+        buildStr.Append("15" + SEP.ToString());
+        buildStr.Append("16" + SEP.ToString());
+        buildStr.Append("17" + SEP.ToString());
+        buildStr.Append("18" + SEP.ToString());
+        buildStr.Append("19" + SEP.ToString());
+        buildStr.Append("20");    //end is NO-COMMA
 
         using (StreamWriter sw = new StreamWriter(GetDirPath() + BKSL + NAME_OPTIONFILE, false, Encoding.UTF8))
         {
-            sw.Write(bildStr.ToString());
+            sw.Write(buildStr.ToString());
         }
     }
 

@@ -359,18 +359,18 @@ public class MenuProc : MonoBehaviour
     {
         /*-----------------------*/
         /** 選択位置判定	 */
-        Menus selectMneuWk;
+        Menus selectMenuWk;
 
         if(this.isTitle == true)
         {
-            selectMneuWk = this.selectMenuTitle;
+            selectMenuWk = this.selectMenuTitle;
         }
         else
         {
-            selectMneuWk = selectMenu;
+            selectMenuWk = selectMenu;
         }
 
-        switch(selectMneuWk)
+        switch(selectMenuWk)
         {
             /** やり直し */
             case Menus.retry:

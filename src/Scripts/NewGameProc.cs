@@ -32,9 +32,9 @@ public class NewGameProc : MonoBehaviour
     private menus selectMenuEnt;
     private Option.eTroubleshooter oldChar;
     private GameObject goImgChar;
-    private float TimerTxtAme = TIME_TXT_AME;
-    private const float TIME_TXT_AME = 0.5f;
-    private int CountTxtAmeEnt;
+    private float TimerTxtAnm = TIME_TXT_ANM;
+    private const float TIME_TXT_ANM = 0.5f;
+    private int CountTxtAnmEnt;
 
     /** ﾌﾟﾛﾊﾊﾞﾃｨ **/
     private menus selectMenu
@@ -59,18 +59,18 @@ public class NewGameProc : MonoBehaviour
             }
         }
     }
-    private int CountTxtAme
+    private int CountTxtAnm
     {
         get
         {
-            return CountTxtAmeEnt;
+            return CountTxtAnmEnt;
         }
         set
         {
-            CountTxtAmeEnt = value;
-            if (CountTxtAmeEnt > 2)
+            CountTxtAnmEnt = value;
+            if (CountTxtAnmEnt > 2)
             {
-                CountTxtAmeEnt = 0;
+                CountTxtAnmEnt = 0;
             }
         }
     }
@@ -86,10 +86,10 @@ public class NewGameProc : MonoBehaviour
     void Update()
     {
         CheckKey();
-        if (TimerTxtAme > 0f)
+        if (TimerTxtAnm > 0f)
         {
-            TimerTxtAme -= Time.unscaledDeltaTime;
-            if (TimerTxtAme - 0f <= 0f)
+            TimerTxtAnm -= Time.unscaledDeltaTime;
+            if (TimerTxtAnm - 0f <= 0f)
             {
                 SetText(true);
             }
@@ -220,7 +220,7 @@ public class NewGameProc : MonoBehaviour
     }
 
     // 表示ﾃｷｽﾄ
-    private void SetText(bool flagTxtame)
+    private void SetText(bool flagTxtAnm)
     {
         Option.eTroubleshooter chkChar = SysData.GetTroubleshooter();
         if (oldChar != chkChar)
@@ -230,23 +230,23 @@ public class NewGameProc : MonoBehaviour
         }
         string strCharacter = strCont[0] + Option.GetCharacterStr(0) + World.RETURN;
         string strMode = strCont[1] + Option.GetGameModeStr(0) + World.RETURN;
-        TimerTxtAme = TIME_TXT_AME;
-        if (flagTxtame)
+        TimerTxtAnm = TIME_TXT_ANM;
+        if (flagTxtAnm)
         {
-            CountTxtAme += 1;
-            if (selectMenu - menus.Character == 0 && CountTxtAme > 0)
+            CountTxtAnm += 1;
+            if (selectMenu - menus.Character == 0 && CountTxtAnm > 0)
             {
-                strCharacter = strCont[0] + Option.GetCharacterStr(CountTxtAme) + World.RETURN;
+                strCharacter = strCont[0] + Option.GetCharacterStr(CountTxtAnm) + World.RETURN;
             }
-            else if (selectMenu == menus.Mode && CountTxtAme > 0)
+            else if (selectMenu == menus.Mode && CountTxtAnm > 0)
             {
-                strMode = strCont[1] + Option.GetGameModeStr(CountTxtAme) + World.RETURN;
+                strMode = strCont[1] + Option.GetGameModeStr(CountTxtAnm) + World.RETURN;
             }
 
         }
         else
         {
-            CountTxtAme = 0;
+            CountTxtAnm = 0;
         }
         string strT = (@"");
         strT = (@"" + GetTitleLineText() + World.RETURN);
@@ -317,12 +317,12 @@ public class NewGameProc : MonoBehaviour
     private string GetModeText()
     {
         string rt = (@"");
-        if (Option.GemeMode - Option.GemeModes.Sheep == 0)
+        if (Option.GameMode - Option.GameModes.Sheep == 0)
         {
             rt = Option.GetModeText(1) + World.RETURN
                 + STR_SPACE_MODE + Option.GetModeText(2) + World.RETURN;
         }
-        else if (Option.GemeMode - Option.GemeModes.Goat == 0)
+        else if (Option.GameMode - Option.GameModes.Goat == 0)
         {
             rt = Option.GetModeText(1) + World.RETURN
                 + STR_SPACE_MODE + Option.GetModeText(2) + World.RETURN;

@@ -17,7 +17,7 @@ public class StageProc : MonoBehaviour
     private StageData01 scStageData01;
     private StageData02 scStageData02;
 
-    private ObjShake scOSbjShake;
+    private ObjShake scObjShake;
 
     private Transform tfPlayer;
     private Transform tfObjects;
@@ -48,7 +48,7 @@ public class StageProc : MonoBehaviour
     private static readonly float TIME_GOAL_LONG = 1.5f;
     private static readonly Vector3 POS_IMG_NEXT = new Vector3(4.75f, 2.5f, 0.0f);
     private static readonly float TIME_NEXT_FH = 0.5f;
-    private static readonly float POS_RIM_TOP_CHAT = 2.75f;
+    private static readonly float POS_RIM_TOP_CHAR = 2.75f;
 
     /// <summary>最後のエリアかのフラグ</summary>
     private bool flagLastArea
@@ -91,7 +91,7 @@ public class StageProc : MonoBehaviour
     public void Init()
     {
         scGameProc = GameObject.FindGameObjectWithTag(NameTag.GameController).GetComponent<GameProc>();
-        scOSbjShake = Camera.main.gameObject.GetComponent<ObjShake>();
+        scObjShake = Camera.main.gameObject.GetComponent<ObjShake>();
         scClrCtrl = this.GetComponent<ClrCtrl>();
         scStageData00 = this.GetComponent<StageData00>();
         scStageData01 = this.GetComponent<StageData01>();
@@ -159,7 +159,7 @@ public class StageProc : MonoBehaviour
             scGameProc.ClrAllMsg();
             GameInfo.SetStateGoal();
             scGameProc.PlaySE(SeCtrlForGP.SEs.Miss);
-            scOSbjShake.DamegeShake(ObjShake.Impacts.low);
+            scObjShake.DamageShake(ObjShake.Impacts.low);
             World.SetPose(true);
             timerHitStop = TIME_HITSTOP;
             flagGoal = true;
@@ -196,7 +196,7 @@ public class StageProc : MonoBehaviour
             stateClear = GameInfo.States.Goal;
             scGameProc.ClrAllMsg();
             scGameProc.PlaySE(SeCtrlForGP.SEs.GetSheep);
-            scOSbjShake.DamegeShake(ObjShake.Impacts.low);
+            scObjShake.DamageShake(ObjShake.Impacts.low);
             World.SetPose(true);
             timerHitStop = TIME_HITSTOP;
             flagGoal = true;
@@ -302,7 +302,7 @@ public class StageProc : MonoBehaviour
         GameInfo.SetStageNum(indexS);
         GameInfo.SetAreaNum(indexA);
         //新規に始まるならゲーム状態に移行
-        if (!ChackAndSetStartEvent(indexS, indexA))
+        if (!CheckAndSetStartEvent(indexS, indexA))
         {
             World.SetPose(false);
             GameInfo.SetState(GameInfo.States.Game);
@@ -418,7 +418,7 @@ public class StageProc : MonoBehaviour
     {
         //オブジェクトが存在する、かつ次のオブジェクトを出すフラグがあり、RimTopにあるオブジェクトがなくて、キャラが規定のY座標以下にいたら処理スタート
         if (!GameInfo.FlagEmptyFH && GameInfo.FlagSetFH && (!GameInfo.FlagInRimTopFH)
-            && tfPlayer.position.y < POS_RIM_TOP_CHAT)
+            && tfPlayer.position.y < POS_RIM_TOP_CHAR)
         {
             if (flagNextFH)
             {
@@ -621,7 +621,7 @@ public class StageProc : MonoBehaviour
     }
 
     /// <summary>開始時のイベント管理</summary>
-    private bool ChackAndSetStartEvent(int indexS, int indexA)
+    private bool CheckAndSetStartEvent(int indexS, int indexA)
     {
         bool result = false;
         if (indexA == 0 && !flagMiss && !flagHomeBack)

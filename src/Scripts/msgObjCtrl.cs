@@ -16,11 +16,11 @@ public class msgObjCtrl : MonoBehaviour
         objKmr,
     }
 
-    private static readonly int NO_CAHNGE_IV = 999;
+    private static readonly int NO_CHANGE_IV = 999;
 
     private ObjMsgCtrl scObjMsgCtrl;
-    private int numIVFH = NO_CAHNGE_IV;
-    private int numIVCH = NO_CAHNGE_IV;
+    private int numIVFH = NO_CHANGE_IV;
+    private int numIVCH = NO_CHANGE_IV;
     private bool flagIVMsgStartCH = false;
     private GameInfo.CTgt oldTgt;
     private bool flagCH;
@@ -75,7 +75,7 @@ public class msgObjCtrl : MonoBehaviour
     {
         if (type != eObjType.none)
         {
-            if (numIVCH != NO_CAHNGE_IV)
+            if (numIVCH != NO_CHANGE_IV)
             {
                 flagCH = false;
                 if ((GameInfo.ControlTgt == GameInfo.CTgt.BefChar)
@@ -83,13 +83,13 @@ public class msgObjCtrl : MonoBehaviour
                 {
                     flagCH = true;
                 }
-                bool flagCHh = false;
+                bool flagCHOld = false;
                 if ((oldTgt == GameInfo.CTgt.BefChar)
                     || (oldTgt == GameInfo.CTgt.Char))
                 {
-                    flagCHh = true;
+                    flagCHOld = true;
                 }
-                if (flagCH != flagCHh)
+                if (flagCH != flagCHOld)
                 {
                     int num;
                     if (flagCH)
@@ -169,7 +169,7 @@ public class msgObjCtrl : MonoBehaviour
     }
     private int WorkObjIVChange()
     {
-        int num = NO_CAHNGE_IV;
+        int num = NO_CHANGE_IV;
         if (GameInfo.StageNum == GameInfo.SNum.Stage1)
         {
             if (GameInfo.AreaNum == 0)

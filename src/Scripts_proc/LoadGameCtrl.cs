@@ -99,7 +99,7 @@ public class LoadGameCtrl : MonoBehaviour
         if(flagDelSelect == true)
         {
             /** 確認メッセージ */
-            WorkDelSelsect();
+            WorkDelSelect();
         }
         else
         {
@@ -304,7 +304,7 @@ public class LoadGameCtrl : MonoBehaviour
                 WkOpt = WkOpt + "DATA"
                             + (i+1).ToString()
                             + " 　　　    　　"
-                            + GetStrGmaeData(i);
+                            + GetStrGameData(i);
             }
 
             WkOpt = WkOpt + World.RETURN;
@@ -316,11 +316,11 @@ public class LoadGameCtrl : MonoBehaviour
     }
 
     /***********************************************************/
-    /* 項目：GetStrGmaeData                                      */
+    /* 項目：GetStrGameData                                      */
     /* 引数：データ番号                                          */
     /* 戻値：表示文字列                                          */
     /***********************************************************/
-    private string GetStrGmaeData(int index)
+    private string GetStrGameData(int index)
     {
         string returnStr = "";
 
@@ -357,11 +357,11 @@ public class LoadGameCtrl : MonoBehaviour
     }
 
     /***********************************************************/
-    /* 項目：	WorkDelSelsect		                             */
+    /* 項目：	WorkDelSelect		                             */
     /* 引数：	なし		                                     */
     /* 戻値：	なし		                                     */
     /***********************************************************/
-    private void WorkDelSelsect()
+    private void WorkDelSelect()
     {
         if(scSelectYN.FlagEnd == true)
         {

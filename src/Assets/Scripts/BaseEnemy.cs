@@ -12,7 +12,7 @@ public class BaseEnemy : MonoBehaviour
     protected ObjShake scObjShake;
     protected Animator animator;
     protected ObjData objData;
-    protected ObjPLSeek seObjPLSeek;
+    protected ObjPLSeek scObjPLSeek;
 
     protected eStates states;
     protected float hp { get; set; }
@@ -28,12 +28,12 @@ public class BaseEnemy : MonoBehaviour
         scObjShake = Camera.main.GetComponent<ObjShake>();
         animator = GetComponent<Animator>();
         objData = GetComponent<ObjData>();
-        seObjPLSeek = GetComponent<ObjPLSeek>();
+        scObjPLSeek = GetComponent<ObjPLSeek>();
     }
 
     public void SetShake(Impacts impact)
     {
-        scObjShake.DamegeShake(impact);
+        scObjShake.DamageShake(impact);
     }
 
     private void OnTriggerEnter2D(Collider2D other)

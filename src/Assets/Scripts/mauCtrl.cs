@@ -74,9 +74,9 @@ public class mauCtrl : MonoBehaviour
                 var gameProc = GameObject.FindGameObjectWithTag(NameTag.GameController)
                     .GetComponent<GameProc>();
                 gameProc.StartBGMNormal(GameInfo.SNum.Stage1);
-                var goel = Instantiate(Sheep, transform.parent);
-                goel.transform.position = transform.position;
-                gameProc.SetGoGoal(goel);
+                var goSheep = Instantiate(Sheep, transform.parent);
+                goSheep.transform.position = transform.position;
+                gameProc.SetGoGoal(goSheep);
                 Instantiate(goEfcDnf, transform.parent).GetComponent<EfcDnfProc>()
                     .Init(transform.position);
                 DestroyImmediate(gameObject);
@@ -99,7 +99,7 @@ public class mauCtrl : MonoBehaviour
         else if (!flagPiShake && timerAction <= 0.2f)
         {
             flagPiShake = true;
-            scObjShake.DamegeShake(Impacts.high);
+            scObjShake.DamageShake(Impacts.high);
         }
     }
 
@@ -163,7 +163,7 @@ public class mauCtrl : MonoBehaviour
         {
             if (CheckAtkNow())
             {
-                WoakAtk();
+                WorkAtk();
             }
             else
             {
@@ -172,11 +172,11 @@ public class mauCtrl : MonoBehaviour
                 {
                     if (mode == 2)
                     {
-                        WoakMove1();
+                        WorkMove1();
                     }
                     else
                     {
-                        WoakMove2();
+                        WorkMove2();
                     }
                 }
                 else
@@ -198,7 +198,7 @@ public class mauCtrl : MonoBehaviour
         }
     }
 
-    private void WoakMove1()
+    private void WorkMove1()
     {
         if (transform.position.x > (2.5f))
         {
@@ -219,7 +219,7 @@ public class mauCtrl : MonoBehaviour
             transform.position.x + movedVal, transform.position.y, transform.position.z);
     }
 
-    private void WoakMove2()
+    private void WorkMove2()
     {
         if (transform.position.x > (POS_MOVEMAX))
         {
@@ -248,7 +248,7 @@ public class mauCtrl : MonoBehaviour
             transform.position.x + movedVal, transform.position.y, transform.position.z);
     }
 
-    private void WoakAtk()
+    private void WorkAtk()
     {
         if (nowAction == eAction.atkA)
         {
@@ -360,7 +360,7 @@ public class mauCtrl : MonoBehaviour
                 animator.SetTrigger(AnmTrg.DmgTrigger);
 
                 // カメラ揺れ
-                scObjShake.DamegeShake(Impacts.mid);
+                scObjShake.DamageShake(Impacts.mid);
                 Instantiate(goEfcDnf, transform.parent).GetComponent<EfcDnfProc>()
                     .Init(transform.position);
 

@@ -61,7 +61,7 @@ public class okmCtrl : BaseEnemy
 
     private bool CheckAtk()
     {
-        return seObjPLSeek.CheckPlayerFind(DIST_ATK);
+        return scObjPLSeek.CheckPlayerFind(DIST_ATK);
     }
 
     private void WorkEnmAI()
@@ -144,7 +144,7 @@ public class okmCtrl : BaseEnemy
 
     private void SetAtkDirec()
     {
-        bool flagPLLeft = seObjPLSeek.CheckPLLeft();
+        bool flagPLLeft = scObjPLSeek.CheckPLLeft();
         float nowPosX = transform.position.x;
 
         if (flagPLLeft && objData.FlagLR == ObjData.FLAG_RIGHT && nowPosX >= -4f)

@@ -45,7 +45,7 @@ public class CoinCtrl: MonoBehaviour
             // camera
             GameObject goCamera = Camera.main.gameObject;
             ObjShake scObjShake = goCamera.GetComponent<ObjShake>();
-            scObjShake.DamegeShake(ObjShake.Impacts.low);
+            scObjShake.DamageShake(ObjShake.Impacts.low);
 
             flagGet = true;
         }

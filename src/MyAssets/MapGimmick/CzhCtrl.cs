@@ -6,7 +6,7 @@ public class CzhCtrl : MonoBehaviour
     public GameObject Efc;
     public GameObject seShotCzh;
 
-    private GameObject srotEfc;
+    private GameObject shotEfc;
     [SerializeField] private float speedEfc = 10f;
 
     private Animator    animator;
@@ -48,12 +48,12 @@ public class CzhCtrl : MonoBehaviour
         if (GameInfo.ControlTgt == GameInfo.CTgt.BefFH || GameInfo.ControlTgt == GameInfo.CTgt.FH)
         {
             // check key down
-            if (InfoKey.OnUp && srotEfc == null && tfPlayers != null)
+            if (InfoKey.OnUp && shotEfc == null && tfPlayers != null)
             {
                 //Instantiate 
-                srotEfc = Instantiate(Efc, tfPlayers);
-                srotEfc.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-                srotEfc.GetComponent<Rigidbody2D>().velocity = new Vector2(0, speedEfc);
+                shotEfc = Instantiate(Efc, tfPlayers);
+                shotEfc.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+                shotEfc.GetComponent<Rigidbody2D>().velocity = new Vector2(0, speedEfc);
 
                 // ani shot
                 animator.SetTrigger(AnmTrg.AtkTrigger);

@@ -71,7 +71,7 @@ public class ObjMsgCtrl : MonoBehaviour
     {
         if (frame == FRAME_OK)
         {
-            WoakObjMsg();
+            WorkObjMsg();
         }
         else if (frame == 1)
         {
@@ -116,7 +116,7 @@ public class ObjMsgCtrl : MonoBehaviour
             {
                 flagEnd = true;
                 flagSet = true;
-                WoakObjMsg();
+                WorkObjMsg();
             }
         }
     }
@@ -124,7 +124,7 @@ public class ObjMsgCtrl : MonoBehaviour
     //-----------------------------------------
     // 表示・消去処理
     //-----------------------------------------
-    private void WoakObjMsg()
+    private void WorkObjMsg()
     {
         // check
         if (flagSet)

@@ -10,7 +10,7 @@ public class ObjShake : MonoBehaviour
 
     public enum Impacts { none, low, mid, high};
 
-    public void DamegeShake(Impacts impact)
+    public void DamageShake(Impacts impact)
     {
         if (impact == Impacts.low)
         {

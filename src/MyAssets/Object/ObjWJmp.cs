@@ -108,7 +108,7 @@ public class ObjWJmp : MonoBehaviour
                 }
 
                 // 空中ジャンプ回数制限なしのモードの場合
-                if (!flagAirJmp && Option.GemeMode == Option.GemeModes.Goat)
+                if (!flagAirJmp && Option.GameMode == Option.GameModes.Goat)
                 {
                     rigid2D.velocity = new Vector2(rigid2D.velocity.x, jumpForces[jumpForces.Count - 1]);
                     flagAirJmp = true;

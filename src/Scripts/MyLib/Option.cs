@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Option
 {
 	//	オプション	<
-	public enum GemeModes {Goat, Sheep, Trick};
+	public enum GameModes {Goat, Sheep, Trick};
 	public enum eTroubleshooter {sachi, kyoha, sizuku, ringo };
 
 	public static readonly int VER_OPTION = 1;
@@ -21,7 +21,7 @@ public static class Option
     };
 	public static bool FlagFullScreen { get; set; }
 	
-	public static GemeModes GemeMode { 
+	public static GameModes GameMode { 
 		get { return SysData.GetGameMode(); }
 		set { SysData.SetGameMode(value); }
 	}
@@ -151,9 +151,9 @@ public static class Option
 		}
 		
 		s = prefix;
-		if (GemeMode == GemeModes.Goat) {
+		if (GameMode == GameModes.Goat) {
 			s += "ゴート";
-		} else if (GemeMode == GemeModes.Sheep) {
+		} else if (GameMode == GameModes.Sheep) {
 			s += "シープ";
 		} else {
 			s += "？？？";
@@ -164,9 +164,9 @@ public static class Option
 	public static string GetGameModeStr() {
 		string s;
 		s = "< ";
-		if (GemeMode == GemeModes.Goat) {
+		if (GameMode == GameModes.Goat) {
 			s += "ゴート";
-		} else if (GemeMode == GemeModes.Sheep) {
+		} else if (GameMode == GameModes.Sheep) {
 			s += "シープ";
 		} else {
 			s += "？？？";
@@ -176,13 +176,13 @@ public static class Option
 	}
 	public static string GetModeText(int line) {
 	    string s = "";
-	    if (GemeMode == GemeModes.Sheep) {
+	    if (GameMode == GameModes.Sheep) {
 			if (line == 1) {
 				s = "もこもこした感じのモードです";
 			} else {
 				s = "わるいゆめをみてね（通常設定）";
 			}
-		} else if (GemeMode == GemeModes.Goat) {
+		} else if (GameMode == GameModes.Goat) {
 	        if (line == 1) {
 				s = "無限に空中ジャンプできるモードです";
 			} else {
@@ -194,20 +194,20 @@ public static class Option
 
 	public static void ChangeGameMode(bool selectLeft) {
 		if (selectLeft) {
-			if (GemeMode == GemeModes.Goat) {
-				GemeMode = GemeModes.Sheep;
-			} else if(GemeMode == GemeModes.Sheep) {
-				GemeMode = GemeModes.Goat;
+			if (GameMode == GameModes.Goat) {
+				GameMode = GameModes.Sheep;
+			} else if(GameMode == GameModes.Sheep) {
+				GameMode = GameModes.Goat;
 			} else {
-				GemeMode = GemeModes.Sheep;
+				GameMode = GameModes.Sheep;
 			}
 		} else {
-			if(GemeMode == GemeModes.Sheep) {
-				GemeMode = GemeModes.Goat;
-			} else if (GemeMode == GemeModes.Goat) {
-				GemeMode = GemeModes.Sheep;
+			if(GameMode == GameModes.Sheep) {
+				GameMode = GameModes.Goat;
+			} else if (GameMode == GameModes.Goat) {
+				GameMode = GameModes.Sheep;
 			} else {
-				GemeMode = GemeModes.Sheep;
+				GameMode = GameModes.Sheep;
 			}
 		}
 	}

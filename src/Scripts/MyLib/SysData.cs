@@ -151,10 +151,10 @@ public static class SysData {
 		return new LoadGameInfo(ThisData.Date, ThisData.FrontStage, ThisData.FrontArea, ThisData.Troubleshooter);
 	}
 
-	public static Option.GemeModes GetGameMode() {
-		return (Option.GemeModes)ThisData.Difficulty; 
+	public static Option.GameModes GetGameMode() {
+		return (Option.GameModes)ThisData.Difficulty; 
 	}
-	public static void SetGameMode(Option.GemeModes val) { 
+	public static void SetGameMode(Option.GameModes val) { 
 		ThisData.Difficulty = (int)val;
 	}
 	public static Option.eTroubleshooter GetTroubleshooter() {

@@ -63,12 +63,12 @@ public class EndingProc : MonoBehaviour
 		}
 		else
         {
-			ChackBtn();
+			CheckBtn();
 		}
 	}
 
 	// ボタン入力
-	private void ChackBtn()
+	private void CheckBtn()
     {
 		if(InfoKey.OnBtnA == true)
         {

@@ -21,28 +21,28 @@ public class EvNonCtrl : MonoBehaviour
 		UICharCtrl.eMode mode = UICharCtrl.eMode.set;
 		if (next) mode = UICharCtrl.eMode.next;
 
-		Image useCharKha;
+		Image useCharNon;
 		switch (face)
 		{
 			case EnDiff.d01_Talk:
-				useCharKha = goNon01;
+				useCharNon = goNon01;
 				break;
 			case EnDiff.d02_Doya:
-				useCharKha = goNon02;
+				useCharNon = goNon02;
 				break;
 			case EnDiff.d03_Smile:
-				useCharKha = goNon03;
+				useCharNon = goNon03;
 				break;
 			case EnDiff.d04_Surprise:
-				useCharKha = goNon04;
+				useCharNon = goNon04;
 				break;
 
 			default:
-				useCharKha = goNon01;
+				useCharNon = goNon01;
 				break;
 		}
 
-		Image imgChar = Instantiate(useCharKha, Vector3.zero, Quaternion.identity);
+		Image imgChar = Instantiate(useCharNon, Vector3.zero, Quaternion.identity);
 		imgChar.transform.SetParent(canvas.transform, false);
 		UICharCtrl myCharNext = imgChar.GetComponent<UICharCtrl>();
 		myCharNext.Init(mode);

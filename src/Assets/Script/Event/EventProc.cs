@@ -56,13 +56,13 @@ public class EventProc : MonoBehaviour
         {
 			ListOperation.Add(new Operation(_Go, _PosX, _PosY));
 		}
-		public void AddCreateObj(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FragLeft)
+		public void AddCreateObj(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FlagLeft)
 		{
-			ListOperation.Add(new Operation(_Go, _PosX, _PosY, _Asymmetry, _FragLeft));
+			ListOperation.Add(new Operation(_Go, _PosX, _PosY, _Asymmetry, _FlagLeft));
 		}
-		public void AddCreateObj(GameObject _Go, float _PosX, bool _Asymmetry, bool _FragLeft)
+		public void AddCreateObj(GameObject _Go, float _PosX, bool _Asymmetry, bool _FlagLeft)
 		{
-			ListOperation.Add(new Operation(_Go, _PosX, _Go.transform.position.y, _Asymmetry, _FragLeft));
+			ListOperation.Add(new Operation(_Go, _PosX, _Go.transform.position.y, _Asymmetry, _FlagLeft));
 		}
 		public void AddCreateSE(EvSECtrl.NameSE _NameSE)
         {
@@ -195,11 +195,11 @@ public class EventProc : MonoBehaviour
 			Info = new AreaInfo.ObjInfo(_Go, _PosX, _PosY, false, false);
 		}
 
-		public Operation(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FragLeft)
+		public Operation(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FlagLeft)
 		{
 			Attr = Attribute.Create;
 			Crea = Creates.Obj;
-			Info = new AreaInfo.ObjInfo(_Go, _PosX, _PosY, _Asymmetry, _FragLeft);
+			Info = new AreaInfo.ObjInfo(_Go, _PosX, _PosY, _Asymmetry, _FlagLeft);
 		}
 
 		// SE生成
@@ -283,7 +283,7 @@ public class EventProc : MonoBehaviour
 	private GameObject goTCharNext;
 	private Image imgTCharNext;
 
-	private float timreWork;
+	private float timerWork;
 	private const int OPE_NOTHING = -99;
 	private int indexOpe = OPE_NOTHING;
 	private const int OPE_END = 255;
@@ -294,7 +294,7 @@ public class EventProc : MonoBehaviour
 	#region イベント開始・終了
 	public void Init()
     {
-		ClerUI();
+		ClearUI();
 
 		if (SysData.ThisData.Troubleshooter == 0)
 			ListEventInfo = EventListSch.GetEventData();
@@ -307,7 +307,7 @@ public class EventProc : MonoBehaviour
 	{
 		if (indexOpe != OPE_NOTHING)
         {
-			if (timreWork <= 0.0f)
+			if (timerWork <= 0.0f)
             {
 				if (state == State.GoNext)
                 {
@@ -335,7 +335,7 @@ public class EventProc : MonoBehaviour
 			}
             else
              {
-				timreWork -= Time.unscaledDeltaTime;
+				timerWork -= Time.unscaledDeltaTime;
 			}
         }
 	}
@@ -359,8 +359,8 @@ public class EventProc : MonoBehaviour
 
 		Operation ope = GetExeOperation();
 
-		bool flagLoop = false;
-        while (flagLoop == false)
+		bool flagLoopEnd = false;
+        while (flagLoopEnd == false)
         {
 			if (ope.Attr == Attribute.Action ||
 				ope.Attr == Attribute.Create ||
@@ -379,7 +379,7 @@ public class EventProc : MonoBehaviour
 			}
 			else
 			{
-				flagLoop = true;
+				flagLoopEnd = true;
 			}
 		}
 
@@ -426,7 +426,7 @@ public class EventProc : MonoBehaviour
 		TextMB.text = ope.Msg;
 
 		// ウェイト
-		timreWork = UICharCtrl.TIME_DOWN_CHAR;
+		timerWork = UICharCtrl.TIME_DOWN_CHAR;
 
 		SetNext();
 	}
@@ -513,7 +513,7 @@ public class EventProc : MonoBehaviour
 			ClearImgChar();
 			ClearImgCharNext();
 
-			ClerUI();
+			ClearUI();
 
 			// ステータス
 			GameInfo.SetStateEvent(false);
@@ -532,7 +532,7 @@ public class EventProc : MonoBehaviour
 		TextMB.text = "";
 	}
 
-	private void ClerUI()
+	private void ClearUI()
     {
 		imgMB.enabled = false;
 		imgMBLine.enabled = false;

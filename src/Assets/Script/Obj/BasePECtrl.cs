@@ -82,7 +82,7 @@ public abstract class BasePECtrl : MonoBehaviour
 
     public void SetShake(ObjShake.Impacts impact)
     {
-        scObjShake.DamegeShake(impact);
+        scObjShake.DamageShake(impact);
     }
 
 

@@ -8,12 +8,12 @@ public class EgtCtrl : MonoBehaviour
      GameProc scGameProc;
 
     Vector2 warpPos = Vector2.zero;
-    ObjShake scOSbjShake;
+    ObjShake scObjShake;
     // Start is called before the first frame update
     void Start()
     {
         this.scGameProc = GameObject.FindGameObjectWithTag(NameTag.GameController).GetComponent<GameProc>();
-        this.scOSbjShake = Camera.main.gameObject.GetComponent<ObjShake>();
+        this.scObjShake = Camera.main.gameObject.GetComponent<ObjShake>();
 
         SetWarpPos();
         Vector2 baseWarpObjPos=new Vector2(warpPos.x, warpPos.y + POSY_ADD_WARPOBJ);
@@ -41,7 +41,7 @@ public class EgtCtrl : MonoBehaviour
                 goPL.transform.position = new Vector3(this.warpPos.x, this.warpPos.y, 0);
             }
             this.scGameProc.PlaySE(SeCtrlForGP.SEs.Warp);
-            this.scOSbjShake.DamegeShake(ObjShake.Impacts.low);
+            this.scObjShake.DamageShake(ObjShake.Impacts.low);
         }
     }
 }

@@ -43,19 +43,19 @@ public class ObjData : MonoBehaviour
     public Vector2 PosInit { get; private set; }
     public int OILayer { get; private set; }
 
-    public void InitData(int oILayar, float posX, float posY)
+    public void InitData(int oILayer, float posX, float posY)
     {
-        InitData(oILayar, posX, posY, false, false);
+        InitData(oILayer, posX, posY, false, false);
     }
-    public void InitData(int oILayar, float posX, float posY, bool asymmetry, bool left)
+    public void InitData(int oILayer, float posX, float posY, bool asymmetry, bool left)
     {
         if(!this.constOIL)
         {
              Renderer renderer = this.transform.GetComponent<Renderer>();
             if(renderer != null)
             {
-                renderer.sortingOrder = oILayar;
-                OILayer = oILayar;
+                renderer.sortingOrder = oILayer;
+                OILayer = oILayer;
             }
         }
         this.transform.position = new Vector3(posX, posY, this.transform.position.z);

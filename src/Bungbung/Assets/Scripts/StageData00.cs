@@ -32,7 +32,7 @@ public class StageData00 : StageDataBase
 	protected override void InitArea(GameObject goChar) {
 
 		char_go = goChar;
-		ThisStabeNum = 0;
+		ThisStageNum = 0;
 		AreaDataList.Add(GetAreaInfo00());
 	}
 	private AreaInfo GetAreaInfo00() {

@@ -65,7 +65,7 @@ public class StageData01 : StageDataBase
 	protected override void InitArea(GameObject goChar) {
 
 		char_go = goChar;
-		ThisStabeNum = 0;
+		ThisStageNum = 0;
 		AreaDataList.Add(GetAreaInfo00());
 		AreaDataList.Add(GetAreaInfo01());
 		AreaDataList.Add(GetAreaInfo02());

@@ -109,7 +109,7 @@ public class StageData02 : StageDataBase
     protected override void InitArea(GameObject goChar)
     {
         char_go = goChar;
-        ThisStabeNum = 0;
+        ThisStageNum = 0;
 
         AreaDataList.Add(GetAreaInfo00());
         AreaDataList.Add(GetAreaInfo01());

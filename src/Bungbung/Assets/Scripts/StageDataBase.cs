@@ -16,7 +16,7 @@ public abstract class StageDataBase : MonoBehaviour
     /// <summary>
     /// シーン毎に設定された自分のステージ番号
     /// </summary>
-    protected int ThisStabeNum { get; set; }
+    protected int ThisStageNum { get; set; }
 
     public void InitStage(GameObject goChar)
     {

@@ -35,18 +35,18 @@ public class AreaInfo
             Init(_Go, _PosX, _PosY, false, false);
         }
 
-        public ObjInfo(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FragLeft)
+        public ObjInfo(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FlagLeft)
         {
-            Init(_Go, _PosX, _PosY, _Asymmetry, _FragLeft);
+            Init(_Go, _PosX, _PosY, _Asymmetry, _FlagLeft);
         }
 
-        private void Init(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FragLeft)
+        private void Init(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FlagLeft)
         {
             this.Go = _Go;
             this.PosX = _PosX;
             this.PosY = _PosY;
             Asymmetry = _Asymmetry;
-            FlagLeft = _FragLeft;
+            FlagLeft = _FlagLeft;
         }
     }
 
@@ -99,14 +99,14 @@ public class AreaInfo
         ListObj.Add(new ObjInfo(_Go, _PosX, _PosY, false, false));
     }
 
-    public void AddListAreaObj(GameObject _Go, float _PosX, bool _Asymmetry, bool _FragLeft)
+    public void AddListAreaObj(GameObject _Go, float _PosX, bool _Asymmetry, bool _FlagLeft)
     {
-        AddListAreaObj(_Go, _PosX, _Go.transform.position.y, _Asymmetry, _FragLeft);
+        AddListAreaObj(_Go, _PosX, _Go.transform.position.y, _Asymmetry, _FlagLeft);
     }
 
-    public void AddListAreaObj(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FragLeft)
+    public void AddListAreaObj(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FlagLeft)
     {
-        ListObj.Add(new ObjInfo(_Go, _PosX, _PosY, _Asymmetry, _FragLeft));
+        ListObj.Add(new ObjInfo(_Go, _PosX, _PosY, _Asymmetry, _FlagLeft));
     }
 
     public void AddListFH(GameObject _Go)
@@ -114,9 +114,9 @@ public class AreaInfo
         AddListFH(_Go, false, false);
     }
 
-    public void AddListFH(GameObject _Go, bool _Asymmetry, bool _FragLeft)
+    public void AddListFH(GameObject _Go, bool _Asymmetry, bool _FlagLeft)
     {
-        ListFH.Add(new ObjInfo(_Go, 0, 0, _Asymmetry, _FragLeft)); //FHは位置情報使用しない
+        ListFH.Add(new ObjInfo(_Go, 0, 0, _Asymmetry, _FlagLeft)); //FHは位置情報使用しない
     }
 
     public void SetPlayer(GameObject _Go, float _PosX, float _PosY)
@@ -129,14 +129,14 @@ public class AreaInfo
         SetPlayer(_Go, _PosX, _PosY, _Asymmetry, false);
     }
 
-    public void SetPlayer(GameObject _Go, float _PosX, bool _Asymmetry, bool _FragLeft)
+    public void SetPlayer(GameObject _Go, float _PosX, bool _Asymmetry, bool _FlagLeft)
     {
-        SetPlayer(_Go, _PosX, _Go.transform.position.y, _Asymmetry, _FragLeft);
+        SetPlayer(_Go, _PosX, _Go.transform.position.y, _Asymmetry, _FlagLeft);
     }
 
-    public void SetPlayer(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FragLeft)
+    public void SetPlayer(GameObject _Go, float _PosX, float _PosY, bool _Asymmetry, bool _FlagLeft)
     {
-        CharInfo = new ObjInfo(_Go, _PosX, _PosY, _Asymmetry, _FragLeft);
+        CharInfo = new ObjInfo(_Go, _PosX, _PosY, _Asymmetry, _FlagLeft);
     }
 
     public void SetPosStartFH(float posX)

@@ -161,7 +161,7 @@ public class ufoBBCtrl : MonoBehaviour
         }
         if (flagAllDead == true)
         {
-            scObjShake.DamegeShake(ObjShake.Impacts.high);
+            scObjShake.DamageShake(ObjShake.Impacts.high);
             animator.SetTrigger(AnmTrg.DmgTrigger);
             timerWait = TIME_WAIT_DMG;
             Instantiate(seDmg, transform.parent);
@@ -206,7 +206,7 @@ public class ufoBBCtrl : MonoBehaviour
             transform.position += moveVec;
             if (transform.position.x < (0.0f - 5.0f))
             {
-                scObjShake.DamegeShake(ObjShake.Impacts.mid);
+                scObjShake.DamageShake(ObjShake.Impacts.mid);
                 moveKind = eMoveKind.None;
             }
         }
@@ -216,7 +216,7 @@ public class ufoBBCtrl : MonoBehaviour
             transform.position += moveVec;
             if (transform.position.x > 5.0f)
             {
-                scObjShake.DamegeShake(ObjShake.Impacts.mid);
+                scObjShake.DamageShake(ObjShake.Impacts.mid);
                 moveKind = eMoveKind.None;
             }
         }
@@ -294,7 +294,7 @@ public class ufoBBCtrl : MonoBehaviour
         }
         if (flagAllDead == true)
         {
-            scObjShake.DamegeShake(ObjShake.Impacts.high);
+            scObjShake.DamageShake(ObjShake.Impacts.high);
             animator.SetTrigger(AnmTrg.DmgTrigger);
             timerWait = TIME_WAIT_DMG;
             Instantiate(seDmg, transform.parent);
@@ -341,7 +341,7 @@ public class ufoBBCtrl : MonoBehaviour
 
         if (countHit <= 0)
         {
-            scObjShake.DamegeShake(ObjShake.Impacts.high);
+            scObjShake.DamageShake(ObjShake.Impacts.high);
             animator.SetTrigger(AnmTrg.DmgTrigger);
             Instantiate(seDmg, transform.parent);
             timerWait = TIME_WAIT_DMG;
@@ -354,7 +354,7 @@ public class ufoBBCtrl : MonoBehaviour
             {
                 flagHit = false;
                 countHit--;
-                scObjShake.DamegeShake(ObjShake.Impacts.low);
+                scObjShake.DamageShake(ObjShake.Impacts.low);
                 animator.SetTrigger(AnmTrg.DmgTrigger);
                 Instantiate(seDmg, transform.parent);
                 timerWaitHit = TIME_WAIT_DMG;
@@ -369,16 +369,16 @@ public class ufoBBCtrl : MonoBehaviour
         // タグは "efc" のみ判定する
         if (mode == 4 && timerWaitHit <= 0.0f && other.tag == NameTag.Efc)
         {
-            ObjEfc ObjEfc = other.gameObject.GetComponent<ObjEfc>();
-            if (ObjEfc != null)
+            ObjEfc scObjEfc = other.gameObject.GetComponent<ObjEfc>();
+            if (scObjEfc != null)
             {
-                if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.AtkP)
+                if (scObjEfc.GetKind() == ObjEfc.eKind.Danger || scObjEfc.GetKind() == ObjEfc.eKind.AtkP)
                 {
                     flagHit = true;
-                    ObjEfc.SetHitSE(transform.parent);
-                    scObjShake.DamegeShake(ObjShake.Impacts.mid);
+                    scObjEfc.SetHitSE(transform.parent);
+                    scObjShake.DamageShake(ObjShake.Impacts.mid);
                 }
-                if (ObjEfc.FlagOneShot == true)
+                if (scObjEfc.FlagOneShot == true)
                 {
                     Destroy(other.gameObject);
                 }

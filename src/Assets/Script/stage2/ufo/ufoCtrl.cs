@@ -34,7 +34,7 @@ public class ufoCtrl : BaseEnemy
                                     POSY_BTM_03 = (0.0f - 2.15f),
                                     POSY_TOP_03 = (0.0f + 1.5f),
                                     OFFSET_Y_EFC_ATK = (0.0f - 0.8f),
-                                    OFFSET_Y_SEEP = (0.0f - 0.27f),
+                                    OFFSET_Y_SHEEP = (0.0f - 0.27f),
                                     POSADD_SEEK_X = 0.65f;
     private float timerWait;
 
@@ -52,10 +52,10 @@ public class ufoCtrl : BaseEnemy
         else if (Type == eType.Fall)	//　落下
         {
             moveKind = eMoveKind.None;
-            ObjPLSeek ObjPLSeek = GetComponent<ObjPLSeek>();
-            if (ObjPLSeek != null)
+            ObjPLSeek scObjPLSeek = GetComponent<ObjPLSeek>();
+            if (scObjPLSeek != null)
             {
-                tfPL = ObjPLSeek.GetPlayerTF();
+                tfPL = scObjPLSeek.GetPlayerTF();
             }
         }
     }
@@ -81,7 +81,7 @@ public class ufoCtrl : BaseEnemy
                 if (Type == eType.Sheep)
                 {
                     GameObject goEfc = Instantiate(efcAtk01orSheep, transform.parent);
-                    goEfc.transform.position = new Vector3(transform.position.x, transform.position.y + OFFSET_Y_SEEP, transform.position.z);
+                    goEfc.transform.position = new Vector3(transform.position.x, transform.position.y + OFFSET_Y_SHEEP, transform.position.z);
                     GameObject.FindGameObjectWithTag(NameTag.GameController).GetComponent<GameProc>().SetGoGoal(goEfc);
                 }
                 Instantiate(goEfcDnf, transform.parent).GetComponent<EfcDnfProc>().Init(transform.position);
@@ -266,16 +266,16 @@ public class ufoCtrl : BaseEnemy
         // タグは "efc" のみ判定する
         if (other.tag == NameTag.Efc)
         {
-            ObjEfc ObjEfc = other.gameObject.GetComponent<ObjEfc>();
-            if (ObjEfc != null)
+            ObjEfc scObjEfc = other.gameObject.GetComponent<ObjEfc>();
+            if (scObjEfc != null)
             {
-                if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.AtkP)
+                if (scObjEfc.GetKind() == ObjEfc.eKind.Danger || scObjEfc.GetKind() == ObjEfc.eKind.AtkP)
                 {
-                    hp -= ObjEfc.GetPower();
-                    ObjEfc.SetHitSE(transform.parent);
+                    hp -= scObjEfc.GetPower();
+                    scObjEfc.SetHitSE(transform.parent);
                     flagHit = true;
                 }
-                if(ObjEfc.FlagOneShot == true)
+                if(scObjEfc.FlagOneShot == true)
                 {
                     Destroy(other.gameObject);
                 }

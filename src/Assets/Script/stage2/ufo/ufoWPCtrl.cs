@@ -107,16 +107,16 @@ public class ufoWPCtrl : BaseEnemy
             // タグは "efc" のみ判定する
             if (other.tag == NameTag.Efc)
             {
-                ObjEfc ObjEfc = other.gameObject.GetComponent<ObjEfc>();
-                if (ObjEfc != null)
+                ObjEfc scObjEfc = other.gameObject.GetComponent<ObjEfc>();
+                if (scObjEfc != null)
                 {
-                    if (ObjEfc.GetKind() == ObjEfc.eKind.Danger || ObjEfc.GetKind() == ObjEfc.eKind.AtkP)
+                    if (scObjEfc.GetKind() == ObjEfc.eKind.Danger || scObjEfc.GetKind() == ObjEfc.eKind.AtkP)
                     {
-                        hp -= ObjEfc.GetPower();
-                        ObjEfc.SetHitSE(transform.parent);
+                        hp -= scObjEfc.GetPower();
+                        scObjEfc.SetHitSE(transform.parent);
                         flagHit = true;
                     }
-                    if (ObjEfc.FlagOneShot == true)
+                    if (scObjEfc.FlagOneShot == true)
                     {
                         Destroy(other.gameObject);
                     }

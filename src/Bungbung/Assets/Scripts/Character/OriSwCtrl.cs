@@ -10,7 +10,7 @@ public class OriSwCtrl : MonoBehaviour
 		if( flagHiJump ) {
 			grv = GRV_HIGHJUMP;
 		} else {
-			grv = GRV_NOLMAL;
+			grv = GRV_NORMAL;
 		}
 		goOri.GetComponent<Rigidbody2D>().gravityScale = grv;
 	}
@@ -60,7 +60,7 @@ public class OriSwCtrl : MonoBehaviour
 	private bool flagOn = false;
 	private bool flagOnOld = false;
 
-	private float grv = GRV_NOLMAL;
-	private static readonly float GRV_NOLMAL = 1.0f;
+	private float grv = GRV_NORMAL;
+	private static readonly float GRV_NORMAL = 1.0f;
 	private static readonly float GRV_HIGHJUMP = 3.5f;
 }

@@ -32,7 +32,7 @@ public class SfrCtrl : MonoBehaviour
 				}
 			} else {
 				CheckKey();
-				WoakObjMsg();
+				WorkObjMsg();
 			}
 		}
     }
@@ -74,7 +74,7 @@ public class SfrCtrl : MonoBehaviour
 			}
 		}
 	}
-	private void WoakObjMsg() {
+	private void WorkObjMsg() {
 		if( flagSet ) {
 			flagSet = false;
 			if( GameInfo.State == GameInfo.States.MoveSelect ) {
