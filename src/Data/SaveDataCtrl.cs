@@ -437,7 +437,7 @@ public class SaveDataCtrl : MonoBehaviour
             int index = 0;
             if (flagCoin)
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < SysData.COIN_STAGE_MAX; i++)
                 {
                     SysData.ThisData.SetCoins(numList[index++], i);
                 }

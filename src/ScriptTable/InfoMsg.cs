@@ -584,8 +584,8 @@ public static class InfoMsg
         }
         else
         {
-            string strCointsS1 = SysData.GetNumCoins(1).ToString("00");
-            string strCointsS2 = SysData.GetNumCoins(2).ToString("00");
+            string strCointsS1 = SysData.GetNumCoins((int)GameInfo.SNum.Stage1).ToString("00");
+            string strCointsS2 = SysData.GetNumCoins((int)GameInfo.SNum.Stage2).ToString("00");
 			tmpMsg = new List<string>(){
 				"今回はここまで",
                 "",

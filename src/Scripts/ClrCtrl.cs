@@ -16,11 +16,11 @@ public class ClrCtrl : MonoBehaviour {
 	}
 	
 	public void SetClrImage () {	
-		if (SysData.ThisData.Troubleshooter == 0) {
+		if (SysData.ThisData.Troubleshooter == (int)Option.eTroubleshooter.sachi) {
 			this.goImageClr01.enabled = true;
 			this.goImageClrText.enabled = true;
 			this.goImageClr01.GetComponent<Animator>().SetTrigger(AnmTrg.EvtTrigger);
-		} else if (SysData.ThisData.Troubleshooter == 1) {
+		} else if (SysData.ThisData.Troubleshooter == (int)Option.eTroubleshooter.kyoha) {
 			this.goImageClr02.enabled = true;
 			this.goImageClrText.enabled = true;
 			this.goImageClr02.GetComponent<Animator>().SetTrigger(AnmTrg.EvtTrigger);

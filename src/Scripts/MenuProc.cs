@@ -204,7 +204,7 @@ public class MenuProc : MonoBehaviour
         }
         else
         {
-            if(GameInfo.StageNum == 0 || SysData.ThisData.NewStage < 2)
+            if(GameInfo.StageNum == GameInfo.SNum.Home || SysData.ThisData.NewStage < (int)GameInfo.SNum.Stage2)
             {
                 TextMn.text = TXT_MENU_HOME;
                 flagHome = true;

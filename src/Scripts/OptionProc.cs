@@ -248,7 +248,7 @@ public class OptionProc : MonoBehaviour
     private void SetCursor()
     {
         // ﾀｲﾄﾙは固定　この順番大事　テキストの位置にゲームモードの説明があるから
-        if (isTitle && (int)selectMenu == 0) selectMenu = menus.screen;
+        if (isTitle && selectMenu == menus.game) selectMenu = menus.screen;
         //　座標計算
         float posYOffset = (int)selectMenu * MOVEDIST_SELECT;   //  計算軸
         // 座標計算　アイコン

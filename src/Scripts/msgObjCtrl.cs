@@ -146,23 +146,23 @@ public class msgObjCtrl : MonoBehaviour
         {
             if (GameInfo.AreaNum == 0)
             {
-                num = 1;
+                num = (int)InfoMsg.eMsgNameStg01.A0_Tutorial_FH;
             }
             else if (GameInfo.AreaNum == 1)
             {
-                num = 4;
+                num = (int)InfoMsg.eMsgNameStg01.A1_Tutorial_FH;
             }
             else if (GameInfo.AreaNum == 2)
             {
-                num = 6;
+                num = (int)InfoMsg.eMsgNameStg01.A2_Tutorial_FH;
             }
             else if (GameInfo.AreaNum == 3)
             {
-                num = 9;
+                num = (int)InfoMsg.eMsgNameStg01.A3_Tutorial_FH;
             }
             else if (GameInfo.AreaNum == 4)
             {
-                num = 13;
+                num = (int)InfoMsg.eMsgNameStg01.A4_Tutorial_FH;
             }
         }
         return num;
@@ -174,21 +174,21 @@ public class msgObjCtrl : MonoBehaviour
         {
             if (GameInfo.AreaNum == 0)
             {
-                num = 0;
+                num = (int)InfoMsg.eMsgNameStg01.A0_Tutorial_CH;
                 flagIVMsgStartCH = true;
             }
             else if (GameInfo.AreaNum == 1)
             {
-                num = 3;
+                num = (int)InfoMsg.eMsgNameStg01.A1_Tutorial_CH;
                 flagIVMsgStartCH = true;
             }
             else if (GameInfo.AreaNum == 2)
             {
-                num = 7;
+                num = (int)InfoMsg.eMsgNameStg01.A2_Tutorial_CH;
             }
             else if (GameInfo.AreaNum == 3)
             {
-                num = 10;
+                num = (int)InfoMsg.eMsgNameStg01.A3_Tutorial_CH;
             }
         }
         return num;
@@ -200,46 +200,37 @@ public class msgObjCtrl : MonoBehaviour
         int num = 0;
         if (GameInfo.StageNum == GameInfo.SNum.Stage1)
         {
-            // const
-            const int T01_EIGO1 = 2;
-            const int T01_TET_MENU = 5;
-            const int T01_STR_POP = 8;
-            const int T01_CHOTTO_INFO = 11;
-            const int T01_CHOTTO_RULE = 14;
-            const int T01_EIGO2 = 15;
-            const int T01_CHAR_SKG = 18;
-
             if (GameInfo.AreaNum == 0)
             {
-                num = T01_EIGO1;
+                num = (int)InfoMsg.eMsgNameStg01.A0_Board;
             }
             else if (GameInfo.AreaNum == 1)
             {
-                num = T01_TET_MENU;
+                num = (int)InfoMsg.eMsgNameStg01.A1_Board;
             }
             else if (GameInfo.AreaNum == 2)
             {
-                num = T01_STR_POP;
+                num = (int)InfoMsg.eMsgNameStg01.A2_Board;
             }
             else if (GameInfo.AreaNum == 3)
             {
-                num = T01_CHOTTO_INFO;
+                num = (int)InfoMsg.eMsgNameStg01.A3_Board;
             }
             else if (GameInfo.AreaNum == 4)
             {
-                num = T01_CHOTTO_RULE;
+                num = (int)InfoMsg.eMsgNameStg01.A4_Board;
             }
             else if (GameInfo.AreaNum == 5)
             {
-                num = T01_EIGO2;
+                num = (int)InfoMsg.eMsgNameStg01.A5_Board;
             }
             else if (GameInfo.AreaNum == 7)
             {
-                num = T01_CHAR_SKG;
+                num = (int)InfoMsg.eMsgNameStg01.A7_Board;
             }
             else if (GameInfo.AreaNum == 9)
             {
-                num = 21;
+                num = (int)InfoMsg.eMsgNameStg01.A9_Board;
             }
 
 
@@ -248,31 +239,31 @@ public class msgObjCtrl : MonoBehaviour
         {
             if (GameInfo.AreaNum == 1)
             {
-                num = 4;
+                num = (int)InfoMsg.eMsgNameStg02.A1_Board;
             }
             else if (GameInfo.AreaNum == 2)
             {
-                num = 6;
+                num = (int)InfoMsg.eMsgNameStg02.A2_Board;
             }
             else if (GameInfo.AreaNum == 3)
             {
-                num = 7;
+                num = (int)InfoMsg.eMsgNameStg02.A3_Board;
             }
             else if (GameInfo.AreaNum == 5)
             {
-                num = 10;
+                num = (int)InfoMsg.eMsgNameStg02.A5_Board;
             }
             else if (GameInfo.AreaNum == 6)
             {
-                num = 11;
+                num = (int)InfoMsg.eMsgNameStg02.A6_Board;
             }
             else if (GameInfo.AreaNum == 8)
             {
-                num = 14;
+                num = (int)InfoMsg.eMsgNameStg02.A8_Board;
             }
             else if (GameInfo.AreaNum == 9)
             {
-                num = 15;
+                num = (int)InfoMsg.eMsgNameStg02.A9_Board;
             }
         }
 
@@ -287,7 +278,7 @@ public class msgObjCtrl : MonoBehaviour
         {
             if (GameInfo.AreaNum == 8)
             {
-                num = 19;
+                num = (int)InfoMsg.eMsgNameStg01.A8_Egt;
             }
         }
 
@@ -300,11 +291,11 @@ public class msgObjCtrl : MonoBehaviour
         int num = 0;
         if (GameInfo.StageNum == GameInfo.SNum.Stage1)
         {
-            num = 12;
+            num = (int)InfoMsg.eMsgNameStg01.A3_Kmr;
         }
         else if (GameInfo.StageNum == GameInfo.SNum.Stage2)
         {
-            num = 5;
+            num = (int)InfoMsg.eMsgNameStg02.A2_Kmr;
         }
 
         return num;

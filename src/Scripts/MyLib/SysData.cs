@@ -124,7 +124,7 @@ public static class SysData {
 			return Date == "";
 		}
 		public bool CheckEnding() {
-			return LastStage == 999;
+			return LastStage == (int)GameInfo.SNum.Ending;
 		}
 		public string GetStrCPInfo () {
 			string s = "Stage：";
@@ -195,7 +195,7 @@ public static class SysData {
 		for (int i = 0; i < COIN_STAGE_MAX; i++) {
 			str.Append(ThisData.GetCoins(i).ToString() + SaveDataCtrl.SEP);
 		}
-		for (int i = 0; i < 100 - COIN_STAGE_MAX - 1; i++) {
+		for (int i = 0; i < SysInfo.COUNT_ELEMENT_CO_FL - COIN_STAGE_MAX - 1; i++) {
 			str.Append("0" + SaveDataCtrl.SEP);
 		}
 		str.Append("0" + SaveDataCtrl.CRLF);

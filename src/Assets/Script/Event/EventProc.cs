@@ -296,9 +296,9 @@ public class EventProc : MonoBehaviour
     {
 		ClearUI();
 
-		if (SysData.ThisData.Troubleshooter == 0)
+		if (SysData.ThisData.Troubleshooter == (int)Option.eTroubleshooter.sachi)
 			ListEventInfo = EventListSch.GetEventData();
-		else if (SysData.ThisData.Troubleshooter == 1)
+		else if (SysData.ThisData.Troubleshooter == (int)Option.eTroubleshooter.kyoha)
 			ListEventInfo = EventListKha.GetEventData();
 	}
 
