@@ -31,9 +31,9 @@ public class KeySetProc : MonoBehaviour
         KeyCode.None, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow,
         KeyCode.Return, KeyCode.Escape };
 
-    const float MOVEDIST_SELECT = 33 * -1;  // 選択ｶｰｿﾙの幅
+    const float MOVEDIST_SELECT = -33;  // 選択ｶｰｿﾙの幅
     const string TITLE_SET = (@"＜KeyConfig＞ ") + "\u3000\u3000\u3000" + (@"（キーをおして、せってい）");
-    private static readonly Vector2 INITPOS_SELECTOR = new Vector2(60 * -1, 138f);
+    private static readonly Vector2 INITPOS_SELECTOR = new Vector2(-60, 138f);
 
     /* public変数 */
     public bool isTitle;
@@ -231,7 +231,7 @@ public class KeySetProc : MonoBehaviour
     // 表示ﾃｷｽﾄ
     private void SetText()
     {
-        string strT = (@"" + TITLE_SET + World.RETURN);
+        string strT = TITLE_SET + World.RETURN;
         foreach (menus m in Enum.GetValues(typeof(menus)))
         {
             strT += strCont[(int)m] + Option.GetStrKeyNameMG(GetKey(m).ToString()) + World.RETURN;

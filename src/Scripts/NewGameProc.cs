@@ -10,9 +10,9 @@ public class NewGameProc : MonoBehaviour
         Ready,
     }
     private static readonly Vector2
-    INITPOS_SELECTOR = new Vector2(60 * -1, 27 * -1),
-    INITPOS_SELECTICON = new Vector2(157 * -1, 28 * -1);
-    private const float MOVEDIST_SELECT = 33 * -1;   // 選択ｶｰｿﾙの幅
+    INITPOS_SELECTOR = new Vector2(-60, -27),
+    INITPOS_SELECTICON = new Vector2(-157, -28);
+    private const float MOVEDIST_SELECT = -33;   // 選択ｶｰｿﾙの幅
     private static readonly string[] strCont = {
         (@"キャラクター" + new string('\u3000', 6)),
         (@"ゲームモード" + new string('\u3000', 6)),
@@ -89,7 +89,7 @@ public class NewGameProc : MonoBehaviour
         if (TimerTxtAnm > 0f)
         {
             TimerTxtAnm -= Time.unscaledDeltaTime;
-            if (TimerTxtAnm - 0f <= 0f)
+            if (TimerTxtAnm <= 0f)
             {
                 SetText(true);
             }
@@ -234,7 +234,7 @@ public class NewGameProc : MonoBehaviour
         if (flagTxtAnm)
         {
             CountTxtAnm += 1;
-            if (selectMenu - menus.Character == 0 && CountTxtAnm > 0)
+            if (selectMenu == menus.Character && CountTxtAnm > 0)
             {
                 strCharacter = strCont[0] + Option.GetCharacterStr(CountTxtAnm) + World.RETURN;
             }
@@ -248,12 +248,11 @@ public class NewGameProc : MonoBehaviour
         {
             CountTxtAnm = 0;
         }
-        string strT = (@"");
-        strT = (@"" + GetTitleLineText() + World.RETURN);
+        string strT = GetTitleLineText() + World.RETURN;
         strT += GetCharText(chkChar);
         strT += strCharacter;
         strT += strMode;
-        strT = (@"" + strT + strCont[2] + GetModeText());
+        strT += strCont[2] + GetModeText();
 
         TextOpt.text = strT;
     }
@@ -317,12 +316,12 @@ public class NewGameProc : MonoBehaviour
     private string GetModeText()
     {
         string rt = (@"");
-        if (Option.GameMode - Option.GameModes.Sheep == 0)
+        if (Option.GameMode == Option.GameModes.Sheep)
         {
             rt = Option.GetModeText(1) + World.RETURN
                 + STR_SPACE_MODE + Option.GetModeText(2) + World.RETURN;
         }
-        else if (Option.GameMode - Option.GameModes.Goat == 0)
+        else if (Option.GameMode == Option.GameModes.Goat)
         {
             rt = Option.GetModeText(1) + World.RETURN
                 + STR_SPACE_MODE + Option.GetModeText(2) + World.RETURN;

@@ -20,13 +20,13 @@ public class OptionProc : MonoBehaviour
         ("Volume SE" + "\u3000 \u3000\u3000\u3000\u3000\u3000 "),
         ("キーせってい" + "\u3000\u3000\u3000\u3000\u3000  ") };
 
-    const float MOVEDIST_SELECT = 33 * -1;  // 選択ｶｰｿﾙの幅
+    const float MOVEDIST_SELECT = -33;  // 選択ｶｰｿﾙの幅
     const string TITLE_SET = (@"＜Settings＞ ") + "\u3000\u3000\u3000" + (@"（←→で、設定）");
     const string TITLE_SET2_HEAD = (@"＜Settings＞ ") + "\u3000\u3000\u3000" + (@"（");
     const string TITLE_SET2_FOOT = (@"で、きめる）");
     private static readonly Vector2
-    INITPOS_SELECTOR = new Vector2(60 * -1, 138f),
-    INITPOS_SELECTICON = new Vector2(157 * -1, 137f);
+    INITPOS_SELECTOR = new Vector2(-60, 138f),
+    INITPOS_SELECTICON = new Vector2(-157, 137f);
 
     /* public変数 */
     public bool isTitle;
@@ -264,20 +264,19 @@ public class OptionProc : MonoBehaviour
     // 表示ﾃｷｽﾄ
     private void SetText()
     {
-        string strT = "";
-        strT = (@"" + GetTitleLineText() + World.RETURN);
+        string strT = GetTitleLineText() + World.RETURN;
         if (isTitle)
         {
             strT += World.RETURN;
         }
         else
         {
-            strT = (@"" + strT + strCont[0] + Option.GetGameModeStr() + World.RETURN);
+            strT += strCont[0] + Option.GetGameModeStr() + World.RETURN;
         }
-        strT = (@"" + strT + strCont[1] + GetScreenStr() + World.RETURN);
-        strT = (@"" + strT + strCont[2] + GetVolumeStr((int)Option.VolumeBGM) + World.RETURN);
-        strT = (@"" + strT + strCont[3] + GetVolumeStr((int)Option.VolumeSE) + World.RETURN);
-        strT = (@"" + strT + strCont[4] + World.RETURN);
+        strT += strCont[1] + GetScreenStr() + World.RETURN;
+        strT += strCont[2] + GetVolumeStr((int)Option.VolumeBGM) + World.RETURN;
+        strT += strCont[3] + GetVolumeStr((int)Option.VolumeSE) + World.RETURN;
+        strT += strCont[4] + World.RETURN;
         strT += World.RETURN;
         if (!isTitle) {
             strT += GetGameModeInfo();

@@ -55,11 +55,11 @@ public class LoadGameCtrl : MonoBehaviour
         get { return selectMenuEnt; }
         set
         {
-            if((int)value >  (int)Menus.data03)
+            if(value >  Menus.data03)
             {
                 selectMenuEnt = Menus.data01;
             }
-            else if((int)value <  (int)Menus.data01)
+            else if(value <  Menus.data01)
             {
                 selectMenuEnt = Menus.data03;
             }

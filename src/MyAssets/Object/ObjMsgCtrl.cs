@@ -157,11 +157,11 @@ public class ObjMsgCtrl : MonoBehaviour
             //set
             if (msgData.Pos == InfoMsg.eMsgPos.left)
             {
-                scGameProc.SetMsgL((List<string>)null);
+                scGameProc.SetMsgL(null);
             }
             else if (msgData.Pos == InfoMsg.eMsgPos.Right)
             {
-                scGameProc.SetMsgR((List<string>)null);
+                scGameProc.SetMsgR(null);
             }
 
             // flag

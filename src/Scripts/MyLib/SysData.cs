@@ -212,6 +212,6 @@ public static class SysData {
 	
 	public static void SetSAData() {
 		ThisData.FrontStage = (int)GameInfo.StageNum;
-		ThisData.FrontArea = (int)GameInfo.AreaNum;
+		ThisData.FrontArea = GameInfo.AreaNum;
 	}
 }

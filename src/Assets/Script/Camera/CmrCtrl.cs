@@ -51,19 +51,16 @@ public class CmrCtrl : MonoBehaviour
             {
 				if (FlagPosOffset)
                 {
-					Vector2 WorkPos = WorkPosOffset(false);
-					return new Vector2(WorkPos.x, WorkPos.y);
+					return WorkPosOffset(false);
 				}
 				else
                 {
-					Vector2 LockPos = GetLockPLPos();
-					return new Vector2(LockPos.x, LockPos.y);
+					return GetLockPLPos();
 				}
 			}
 			else
             {
-				Vector2 WorkPos = WorkPosOffset(false);
-				return new Vector2(WorkPos.x, WorkPos.y);
+				return WorkPosOffset(false);
 			}
 		}
 	}

@@ -17,7 +17,7 @@ public class EgtCtrl : MonoBehaviour
 
         SetWarpPos();
         Vector2 baseWarpObjPos=new Vector2(warpPos.x, warpPos.y + POSY_ADD_WARPOBJ);
-        GameObject wgo = Instantiate
+        Instantiate
                             (
                                 egt01X, new Vector3(baseWarpObjPos.x, baseWarpObjPos.y, 0),
                                 Quaternion.identity, this.transform.parent

@@ -136,7 +136,7 @@ public class ufoBBCtrl : MonoBehaviour
         {
             moveVec = new Vector3((0.0f - Time.deltaTime * COEF_MOVE01), 0.0f, 0.0f);
             transform.position += moveVec;
-            if (transform.position.x < (0.0f - 3.0f))
+            if (transform.position.x < -3.0f)
             {
                 moveKind = eMoveKind.MoveR;
             }
@@ -188,7 +188,7 @@ public class ufoBBCtrl : MonoBehaviour
         {
             moveVec = new Vector3(0.0f, (0.0f - Time.deltaTime * COEF_MOVE02), 0.0f);
             transform.position += moveVec;
-            if (transform.position.y < (0.0f - 3.0f))
+            if (transform.position.y < -3.0f)
             {
                 if (scObjPLSeek.GetPLPos().x < 0.0f)
                 {
@@ -204,7 +204,7 @@ public class ufoBBCtrl : MonoBehaviour
         {
             moveVec = new Vector3((0.0f - Time.deltaTime * COEF_MOVE02_LR), 0.0f, 0.0f);
             transform.position += moveVec;
-            if (transform.position.x < (0.0f - 5.0f))
+            if (transform.position.x < -5.0f)
             {
                 scObjShake.DamageShake(ObjShake.Impacts.mid);
                 moveKind = eMoveKind.None;

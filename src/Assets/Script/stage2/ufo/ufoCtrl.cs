@@ -31,10 +31,10 @@ public class ufoCtrl : BaseEnemy
     private static readonly float HP_MAX = 100.0f,
                                     COEF_MOVE01 = 0.9f,
                                     COEF_MOVE03 = 2.5f,
-                                    POSY_BTM_03 = (0.0f - 2.15f),
-                                    POSY_TOP_03 = (0.0f + 1.5f),
-                                    OFFSET_Y_EFC_ATK = (0.0f - 0.8f),
-                                    OFFSET_Y_SHEEP = (0.0f - 0.27f),
+                                    POSY_BTM_03 = -2.15f,
+                                    POSY_TOP_03 = 1.5f,
+                                    OFFSET_Y_EFC_ATK = -0.8f,
+                                    OFFSET_Y_SHEEP = -0.27f,
                                     POSADD_SEEK_X = 0.65f;
     private float timerWait;
 
@@ -188,8 +188,7 @@ public class ufoCtrl : BaseEnemy
                     }
                     else
                     {
-                        float rndTime = Random.Range(2.0f, 4.0f);
-                        timerWait = rndTime;
+                        timerWait = Random.Range(2.0f, 4.0f);
                     }
                 }
             }
@@ -256,8 +255,7 @@ public class ufoCtrl : BaseEnemy
         animator.SetTrigger(AnmTrg.AtkTrigger);
         GameObject goEfc = Instantiate(efcAtk01orSheep, transform.parent);
         goEfc.transform.position = new Vector3(transform.position.x, transform.position.y + OFFSET_Y_EFC_ATK, transform.position.z);
-        float rndTime = Random.Range(2.0f, 4.0f);
-        timerWait = rndTime;
+        timerWait = Random.Range(2.0f, 4.0f);
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -21,13 +21,11 @@ public class ufoWPCtrl : BaseEnemy
         Init(HP_MAX);
         if (Type == eType.First)
         {
-            float rndNum = Random.Range(0.5f, 7.0f);
-            timerWait = rndNum;
+            timerWait = Random.Range(0.5f, 7.0f);
         }
         else if (Type == eType.Second)
         {
-            float rndNum = Random.Range(0.5f, 5.0f);
-            timerWait = rndNum;
+            timerWait = Random.Range(0.5f, 5.0f);
         }
     }
 
@@ -59,13 +57,11 @@ public class ufoWPCtrl : BaseEnemy
             WorkAtk01();
             if (Type == eType.First)
             {
-                float rndNum = Random.Range(3.0f, 8.0f);
-                timerWait = rndNum;
+                timerWait = Random.Range(3.0f, 8.0f);
             }
             else if (Type == eType.Second)
             {
-                float rndNum = Random.Range(4.0f, 9.0f);
-                timerWait = rndNum;
+                timerWait = Random.Range(4.0f, 9.0f);
             }
         }
     }
