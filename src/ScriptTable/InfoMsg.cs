@@ -65,8 +65,8 @@ public static class InfoMsg
     /* ステージ１用 */
     public enum eMsgNameStg01 : int
     {
-        A0_Tutorial_CH = 0,     //かち上げ
-        A0_Tutorial_FH,         //ふみ込み
+        A0_Tutorial_CH = 0,     //キャラ操作
+        A0_Tutorial_FH,         //足場操作
         A0_Board,               //看板
 
         A1_Tutorial_CH,
@@ -81,7 +81,7 @@ public static class InfoMsg
         A3_Tutorial_CH,
         A3_Board,
 
-        A3_Kmr,                 //カミール
+        A3_Kmr,                 //はぐれコウモリ
 
         A4_Tutorial_FH,
         A4_Board,
@@ -89,7 +89,7 @@ public static class InfoMsg
         A5_Board,
 
         A6_krifura,             //カリフラワー
-        A6_bk_hsk,              //コウモリ
+        A6_bk_hsk,              //どうくつにすまう獣
 
         A7_Board,
 
@@ -369,9 +369,9 @@ public static class InfoMsg
     /* ステージ２用 */
     public enum eMsgNameStg02 : int
     {
-        A0_Tutorial_CFH = 0,     //ホーリーカリフラワー
-        A0_Bns,                 //バナナ
-        A0_Ao,                  //あお
+        A0_Tutorial_CFH = 0,     //超次元砲の操作
+        A0_Bns,                 //牧場主さん
+        A0_Ao,                  //悪魔のおねえさん
 
         A1_Tutorial_CFH,
         A1_Board,
@@ -381,7 +381,7 @@ public static class InfoMsg
 
         A3_Board,
 
-        A3_Czh,                 //コジーズ
+        A3_Czh,                 //超次元砲
 
         A4_bk_hsk,               //四足獣
 

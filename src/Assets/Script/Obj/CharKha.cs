@@ -51,7 +51,7 @@ public class CharKha : MonoBehaviour
     }
 
     /// <summary>
-    /// [伊藤]を投げる
+    /// [なげあみ]を投げる
     /// 投げたらTrue、投げれなければFalseを返す
     /// </summary>
     public bool TrwNgam()
@@ -71,7 +71,7 @@ public class CharKha : MonoBehaviour
                                 Quaternion.identity, tfPlayers);
             clone.GetComponent<ngamCtrl>().Init(posNega);
 
-            //伊藤投げアニメーション再生
+            //なげあみ投げアニメーション再生
             int numEvtInt = ANM_EVTINT_TRW;
             if (objWJmp.flagAir)
             {
@@ -82,7 +82,7 @@ public class CharKha : MonoBehaviour
 
             //キョーハ特別状態に遷移
             timerReload = TIME_RELOAD_NGAM;
-            State = eState.stThrow; //伊藤投げモーションタイマー設定（BasePEMV参照）＆重複処理防止
+            State = eState.stThrow; //なげあみ投げモーションタイマー設定（BasePEMV参照）＆重複処理防止
             rtn = true;
         }
         return rtn;

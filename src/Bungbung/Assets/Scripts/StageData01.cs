@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-/// ステージ２：シンプルにソロプレイ
+/// ステージ１：シンプルにソロプレイ
 public class StageData01 : StageDataBase
 {
 	//////////////////
@@ -42,7 +42,7 @@ public class StageData01 : StageDataBase
 		public GameObject goal02;
 		public GameObject obj_board01;
 		public GameObject obj_msgObjIV;
-		public GameObject OriSw01;      // オリオン自由自在装置
+		public GameObject OriSw01;      // 檻スイッチ
 		public GameObject karihura01;
 		public GameObject kurione01;
 		public GameObject kmr01;

@@ -59,7 +59,7 @@ public class AreaInfo
 
     public eAreaFHType FHType { get; private set; } //エリアのFH出現タイプ
 
-    public Vector3 PosStartFH { get; private set; } = POS_START_FH_DEF; //フレームハンドル開始位置
+    public Vector3 PosStartFH { get; private set; } = POS_START_FH_DEF; //足場開始位置
 
 
 
