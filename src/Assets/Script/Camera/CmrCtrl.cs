@@ -119,7 +119,7 @@ public class CmrCtrl : MonoBehaviour
             {
 				if (timerZoom > 0.0f)
                 {
-					RetSize = SIZE_DEFAULT + (SIZE_C * (timerZoom * TIME_ZOOM_INOUT_C) * -1.0f);
+					RetSize = SIZE_DEFAULT - SIZE_C * (timerZoom * TIME_ZOOM_INOUT_C);
 				}
 				else
 				{
@@ -285,7 +285,7 @@ public class CmrCtrl : MonoBehaviour
 
 		FinOffsPos = Vector2.zero;
 
-		PosOffset = new Vector2(0.0f - transform.position.x, 0.0f - transform.position.y);
+		PosOffset = new Vector2(-transform.position.x, -transform.position.y);
     }
     #endregion
 

@@ -106,7 +106,7 @@ public class ufoBBCtrl : MonoBehaviour
     // 登場移動
     void WorkEnmAI00()
     {
-        Vector3 moveVec = new Vector3(0.0f, (0.0f - Time.deltaTime * COEF_MOVE00), 0.0f);
+        Vector3 moveVec = new Vector3(0.0f, -Time.deltaTime * COEF_MOVE00, 0.0f);
         transform.position += moveVec;
         if (transform.position.y < 1.01f)
         {
@@ -134,7 +134,7 @@ public class ufoBBCtrl : MonoBehaviour
         Vector3 moveVec;
         if (moveKind == eMoveKind.MoveL)
         {
-            moveVec = new Vector3((0.0f - Time.deltaTime * COEF_MOVE01), 0.0f, 0.0f);
+            moveVec = new Vector3(-Time.deltaTime * COEF_MOVE01, 0.0f, 0.0f);
             transform.position += moveVec;
             if (transform.position.x < -3.0f)
             {
@@ -186,7 +186,7 @@ public class ufoBBCtrl : MonoBehaviour
         Vector3 moveVec;
         if (moveKind == eMoveKind.MoveD)
         {
-            moveVec = new Vector3(0.0f, (0.0f - Time.deltaTime * COEF_MOVE02), 0.0f);
+            moveVec = new Vector3(0.0f, -Time.deltaTime * COEF_MOVE02, 0.0f);
             transform.position += moveVec;
             if (transform.position.y < -3.0f)
             {
@@ -202,7 +202,7 @@ public class ufoBBCtrl : MonoBehaviour
         }
         else if (moveKind == eMoveKind.MoveL)
         {
-            moveVec = new Vector3((0.0f - Time.deltaTime * COEF_MOVE02_LR), 0.0f, 0.0f);
+            moveVec = new Vector3(-Time.deltaTime * COEF_MOVE02_LR, 0.0f, 0.0f);
             transform.position += moveVec;
             if (transform.position.x < -5.0f)
             {
@@ -225,7 +225,7 @@ public class ufoBBCtrl : MonoBehaviour
             float movePosSubX = Time.deltaTime * COEF_MOVE02_LR * 2.0f;
             if (transform.position.x >= 0.0f)
             {
-                movePosSubX = (0.0f - movePosSubX);
+                movePosSubX = -movePosSubX;
             }
             moveVec = new Vector3(movePosSubX, 0.0f, 0.0f);
             transform.position += moveVec;
@@ -322,7 +322,7 @@ public class ufoBBCtrl : MonoBehaviour
         Vector3 moveVec;
         if (moveKind == eMoveKind.MoveD)
         {
-            moveVec = new Vector3(0.0f, (0.0f - Time.deltaTime * COEF_MOVE04), 0.0f);
+            moveVec = new Vector3(0.0f, -Time.deltaTime * COEF_MOVE04, 0.0f);
             transform.position += moveVec;
             if (transform.position.y < -2.5f)
             {
