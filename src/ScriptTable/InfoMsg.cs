@@ -584,14 +584,14 @@ public static class InfoMsg
         }
         else
         {
-            string strCointsS1 = SysData.GetNumCoins((int)GameInfo.SNum.Stage1).ToString("00");
-            string strCointsS2 = SysData.GetNumCoins((int)GameInfo.SNum.Stage2).ToString("00");
+            string strCoinsS1 = SysData.GetNumCoins((int)GameInfo.SNum.Stage1).ToString("00");
+            string strCoinsS2 = SysData.GetNumCoins((int)GameInfo.SNum.Stage2).ToString("00");
 			tmpMsg = new List<string>(){
 				"今回はここまで",
                 "",
                 "＜獲得コイン＞",
-                "Stage1：" + strCointsS1,
-                "Stage2：" + strCointsS2
+                "Stage1：" + strCoinsS1,
+                "Stage2：" + strCoinsS2
             };
         }
         return tmpMsg;

@@ -36,16 +36,16 @@ public class StageData00 : StageDataBase
 		AreaDataList.Add(GetAreaInfo00());
 	}
 	private AreaInfo GetAreaInfo00() {
-		AreaInfo ares = new AreaInfo(AreaInfo.eKindArea.OnlyChar, AreaInfo.eAreaFHType.None);
-		ares.AddListBack(back00_01);
-		ares.AddListAreaObj(sfa01);
-		ares.AddListAreaObj(bkKaiga01, -3.75f, -1.0f);
-		ares.AddListAreaObj(bkChair01, -2.75f, 0.5f);
-		ares.AddListAreaObj(bkTable01, -2.1f, 0.53f);
-		ares.AddListAreaObj(bkChair01, -1.45f, 0.5f);
-		ares.AddListAreaObj(nonHm01, -1.45f, 0.96f);
-		ares.SetPlayer(char_go, -4.0f, -2.3f, true);
-		return (ares);
+		AreaInfo areaInfo = new AreaInfo(AreaInfo.eKindArea.OnlyChar, AreaInfo.eAreaFHType.None);
+		areaInfo.AddListBack(back00_01);
+		areaInfo.AddListAreaObj(sfa01);
+		areaInfo.AddListAreaObj(bkKaiga01, -3.75f, -1.0f);
+		areaInfo.AddListAreaObj(bkChair01, -2.75f, 0.5f);
+		areaInfo.AddListAreaObj(bkTable01, -2.1f, 0.53f);
+		areaInfo.AddListAreaObj(bkChair01, -1.45f, 0.5f);
+		areaInfo.AddListAreaObj(nonHm01, -1.45f, 0.96f);
+		areaInfo.SetPlayer(char_go, -4.0f, -2.3f, true);
+		return (areaInfo);
 	}
 	public void UpdateAreaInfo(int area) {
 	}
