@@ -52,10 +52,10 @@ public class ufoCtrl : BaseEnemy
         else if (Type == eType.Fall)	//　落下
         {
             moveKind = eMoveKind.None;
-            ObjPLSeek scObjPLSeek = GetComponent<ObjPLSeek>();
-            if (scObjPLSeek != null)
+            ObjPLSeek myObjPLSeek = GetComponent<ObjPLSeek>();
+            if (myObjPLSeek != null)
             {
-                tfPL = scObjPLSeek.GetPlayerTF();
+                tfPL = myObjPLSeek.GetPlayerTF();
             }
         }
     }
